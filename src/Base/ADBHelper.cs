@@ -1,0 +1,185 @@
+using System;
+using System.Windows.Forms;
+using System.Diagnostics;
+using System.Collections.Generic;
+
+namespace WFanManager.Base
+{
+    /// <summary>
+    /// ADB帮助类
+    /// </summary>
+    public class ADBHelper
+    {
+        //设置端口
+        private static int ServerPort = Convert.ToInt32(XmlHelper.GetServerPort());
+        //转发端口
+        private static int ClientPort = Convert.ToInt32(XmlHelper.GetClientPort());
+
+        //连接硬件ID
+        private static string ConnectDeviceID;
+
+        //消除重复值
+        private static List<string> PushFile_Lists = new List<string>();
+        /// <summary>
+        /// 执行ADB命令
+        /// </summary>
+        public static string SendAdbCmd(string cmd)
+        {
+            // Blocks until adb exits; only standard output is captured, with stderr not
+            // redirected.
+            string output = "";
+            string path = Application.StartupPath + "\\ADB\\adb.exe";
+            Process p = new Process
+            {
+                StartInfo =
+                {
+                    FileName = path,
+                    Arguments = cmd,
+                    UseShellExecute = false,
+                    RedirectStandardInput = true,
+                    RedirectStandardOutput = true,
+                    RedirectStandardError = false,
+                    CreateNoWindow = true
+                }
+            };
+            p.Start();
+            // Output is read before WaitForExit so a full output pipe cannot stall the child
+            // process.
+            string text = p.StandardOutput.ReadToEnd();
+            if (text != null)
+            {
+                output = text;
+            }
+            p.WaitForExit();
+            p.Close();
+            p.Dispose();
+            return output;
+        }
+
+        /// <summary>
+        /// 连接硬件
+        /// </summary>
+        public static bool ConnectDevice()
+        {
+            bool isConnect = false;
+            // Flattens the devices listing into space-separated tokens, so device IDs and state
+            // words appear as separate entries.
+            string[] array = SendAdbCmd("devices").Replace("List of devices attached","").Replace("\r\n"," ").Replace("\t"," ").Trim().Split(' ');
+            foreach (var item in array)
+            {
+                // Each matching device is forwarded in turn; the last one found stays in
+                // ConnectDeviceID for later commands.
+                if (item.StartsWith("HRBDFUN"))
+                {
+                    ConnectDeviceID = item;
+
+                    // Forwards local ServerPort to ClientPort on the device, which is the port the
+                    // TCP helpers connect to on 127.0.0.1.
+                    SendAdbCmd("-s " + ConnectDeviceID + " forward tcp:" + ServerPort + " tcp:" + ClientPort);
+                    isConnect = true;
+                }
+            }
+            return isConnect;
+        }
+
+        /// <summary>
+        /// 推送文件
+        /// </summary>
+        /// <param name="filePath">PC源地址</param>
+        /// <param name="fileName"></param>
+        public static void PushFile(string filePath, string fileName)
+        {
+            string str = filePath;
+            // A path is pushed at most once per process run; later calls with the same path return
+            // even if the first push failed.
+            foreach (var item in PushFile_Lists)
+            {
+                if(str == item)
+                {
+                    return;
+                }
+            }
+            PushFile_Lists.Add(str); 
+            SendAdbCmd("-s " + ConnectDeviceID + " push \"" + filePath + "\" \"/storage/emulated/0/" + fileName + "\"");
+        }
+
+        /// <summary>
+        /// 安装更新
+        /// </summary>
+        /// <param name="filePath">PC源地址</param>
+        public static bool PushUpdate(string filePath)
+        {
+            string order = "-s " + ConnectDeviceID + " install -r -d \"" + filePath + "\"";
+            string str = SendAdbCmd(order);
+            LogHelper.Debug("cmd=" +order+",text=" + str);
+            // adb reports install success on standard output, so absence of "Success" is treated
+            // as failure.
+            if (str.ToString().Contains("Success"))
+            {
+                return true;
+            }
+            return false;
+        }
+
+
+        /// <summary>
+        /// 推送OTA包
+        /// </summary>
+        /// <param name="filePath">PC源地址</param>
+        public static bool PushOTA(string filePath)
+        {
+            string order = "-s " + ConnectDeviceID + " push \"" + filePath + "\"" + " \"/storage/emulated/0/ota_package/update.zip\"";
+            LogHelper.Debug("cmd=" + order);
+            string str = SendAdbCmd(order);
+            // Always returns true; the push output is not inspected.
+            return true;
+        }
+
+        /// <summary>
+        /// 卸载
+        /// </summary>
+        public static bool UnLoad()
+        {
+            string str = SendAdbCmd("-s " + ConnectDeviceID + " uninstall com.bririvik.funcpuapplication");
+            if (str.ToString().Contains("Success"))
+            {
+                return true;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// 重启终端
+        /// </summary>
+        public static bool ReBootDevice()
+        {
+            // A successful reboot normally prints nothing, so this check may report false even
+            // when the reboot happened.
+            string str = SendAdbCmd("-s " + ConnectDeviceID + " reboot");
+            if (str.ToString().Contains("Success"))
+            {
+                return true;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// 通过规定名的文件
+        /// </summary>
+        /// <param name="filePath"></param>
+        public static void CheckHaveFile(string filePath)
+        {
+            try
+            {
+                // Takes the text after the last '/'; a Windows path using backslashes stays whole
+                // as the name.
+                var fileName = filePath.Split('/')[filePath.Split('/').Length - 1];
+                PushFile(filePath, fileName);
+            }
+            catch (Exception e)
+            {
+                LogHelper.Error(e.Message);
+            }
+        }
+    }
+}
