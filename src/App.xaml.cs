@@ -336,6 +336,9 @@ namespace WFanManager
                 //5、清空共享内存变量
                 shareData = new ShareData();
                 shareData.CurrentPlayFiles = new PlayFiles();
+                shareData.CurrentPlayFiles.PropertyChanged += CurrentPlayFiles_PropertyChanged;
+                // A language change replaces the readings, so the shown one is picked again.
+                MessageBus.Instance.Subscribe("LanguageChange", data => Change_CurrentPlayFile(shareData.CurrentPlayFiles.CurrentFile));
 
                 //6、设置软件语言
                 Set_SystemLanguage();
@@ -657,6 +660,16 @@ namespace WFanManager
         }
 
         /// <summary>
+        /// Keeps CurrentShowData on the reading that the current file shows. Every path that picks a
+        /// file sets CurrentFile before it shows the file or sends it to the device.
+        /// </summary>
+        private static void CurrentPlayFiles_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName == "CurrentFile")
+                Change_CurrentPlayFile(shareData.CurrentPlayFiles.CurrentFile);
+        }
+
+        /// <summary>
         /// 改变当前播放源
         /// </summary>
         /// <param name="PlayFile"></param>
@@ -714,7 +727,7 @@ namespace WFanManager
         /// 检测图像类型
         /// </summary>
         /// <param name="imageVideo"></param>
-        public static void CheckImageVideoType(ImageVideo image, Boolean Is_PushFile)
+        public static void CheckImageVideoType(ImageVideo image, Boolean Is_PushFile = false)
         {
             PlayFile playFile = shareData.CurrentPlayFiles.CurrentFile;
             image.SourceUrl = playFile.FileUrl;

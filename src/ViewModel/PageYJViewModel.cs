@@ -55,6 +55,8 @@ namespace WFanManager.ViewModel
                 App.shareData.CurrentPlayFiles.PropertyChanged += CurrentPlayFile_PropertyChanged;
                 pageYJModel = new PageYJModel();
                 GetData();
+                // A language change replaces the shared readings, so the page takes the new ones.
+                MessageBus.Instance.Subscribe("LanguageChange", data => GetData());
                 WenDuLoadCommand = new RelayCommand<object[]>(WenDuLoad);
                 HeXinWenDuLoadCommand = new RelayCommand<object[]>(HeXinWenDuLoad);
                 FuZaiLoadCommand = new RelayCommand<object[]>(FuZaiLoad);

@@ -1,0 +1,60 @@
+using Microsoft.Win32;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using WFanManager.Base;
+using Xunit;
+
+namespace WFanManager.Tests
+{
+    /// <summary>
+    /// The program's own helpers that load without WPF: the log, the message bus, start with
+    /// Windows and the fan readers.
+    /// </summary>
+    public class BaseTests
+    {
+        [Fact]
+        public void AnErrorIsLoggedWithTimeLevelAndExceptionInTodaysFile()
+        {
+            LogHelper.Error("发送数据到设备发生错误", new InvalidOperationException("no device"));
+
+            string log = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Log", DateTime.Now.ToString("yyyy-MM-dd") + ".log"));
+            Assert.Matches(@"\d{4}-\d\d-\d\d \d\d:\d\d:\d\d\.\d{3} \[ERROR\] 发送数据到设备发生错误", log);
+            Assert.Contains("no device", log);
+        }
+
+        [Fact]
+        public void APublishedMessageReachesOnlyItsSubscribers()
+        {
+            List<object> received = new List<object>();
+            MessageBus.Instance.Subscribe("LanguageChange.Test", data => received.Add(data));
+            MessageBus.Instance.Subscribe("Other.Test", data => received.Add("other"));
+
+            MessageBus.Instance.Publish("LanguageChange.Test", 1);
+            MessageBus.Instance.Publish("Nobody.Test", 2);
+
+            Assert.Equal(new object[] { 1 }, received);
+        }
+
+        [Fact]
+        public void StartWithWindowsIsSetAndClearedInTheUsersRunKey()
+        {
+            const string run = @"Software\Microsoft\Windows\CurrentVersion\Run";
+
+            SystemOperate.SetAutoRun(true);
+            using (RegistryKey key = Registry.CurrentUser.OpenSubKey(run))
+                Assert.NotNull(key.GetValue("WFanManager"));
+
+            SystemOperate.SetAutoRun(false);
+            using (RegistryKey key = Registry.CurrentUser.OpenSubKey(run))
+                Assert.Null(key.GetValue("WFanManager"));
+        }
+
+        [Fact]
+        public void FanReadersGiveZeroWithoutTheDriver()
+        {
+            Assert.Equal(0, WinRingHelperite8786.GetDate(1));
+            Assert.Equal(0, WinRingHelperNCT6102D.GetDate(2));
+        }
+    }
+}
