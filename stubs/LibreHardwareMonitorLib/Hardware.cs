@@ -8,17 +8,8 @@ namespace LibreHardwareMonitor.Hardware
     public enum HardwareType
     {
         Motherboard,
-        SuperIO,
         Cpu,
         Memory,
-        GpuNvidia,
-        GpuAmd,
-        GpuIntel,
-        Storage,
-        Network,
-        Cooler,
-        EmbeddedController,
-        Psu,
     }
 
     public enum SensorType
