@@ -11,21 +11,14 @@ namespace Microsoft.Research.DynamicDataDisplay
 {
     /// <summary>
     /// A chart: the elements put in it (its axis) and its line graphs share one area, with a grid
-    /// behind them and a legend of the graphs' descriptions.
+    /// behind them.
     /// </summary>
     public class ChartPlotter : Grid
     {
-        private readonly StackPanel legend = new StackPanel
-        {
-            HorizontalAlignment = HorizontalAlignment.Right,
-            VerticalAlignment = VerticalAlignment.Top,
-        };
-
         public ChartPlotter()
         {
             AxisGrid = new Border { BorderBrush = Brushes.Gray, BorderThickness = new Thickness(1) };
             Children.Add(AxisGrid);
-            Children.Add(legend);
         }
 
         /// <summary>
@@ -41,17 +34,7 @@ namespace Microsoft.Research.DynamicDataDisplay
         /// </summary>
         public Border AxisGrid { get; private set; }
 
-        public bool LegendVisible
-        {
-            get { return legend.Visibility == Visibility.Visible; }
-            set { legend.Visibility = value ? Visibility.Visible : Visibility.Collapsed; }
-        }
-
-        internal void AddGraph(LineGraph graph, string description)
-        {
-            Children.Add(graph);
-            legend.Children.Add(new TextBlock { Text = description });
-        }
+        public bool LegendVisible { get; set; }
     }
 
     public static class Plotter2DExtensions
@@ -62,7 +45,7 @@ namespace Microsoft.Research.DynamicDataDisplay
         public static LineGraph AddLineGraph(this ChartPlotter plotter, IPointDataSource pointSource, Color color, double thickness, string description)
         {
             LineGraph graph = new LineGraph(pointSource, color, thickness);
-            plotter.AddGraph(graph, description);
+            plotter.Children.Add(graph);
             return graph;
         }
     }

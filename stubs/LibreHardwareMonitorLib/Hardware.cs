@@ -100,7 +100,6 @@ namespace LibreHardwareMonitor.Hardware
 
         public void Close()
         {
-            hardware.Clear();
         }
 
         public void Accept(IVisitor visitor)

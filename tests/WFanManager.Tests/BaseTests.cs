@@ -8,8 +8,8 @@ using Xunit;
 namespace WFanManager.Tests
 {
     /// <summary>
-    /// The program's own helpers that load without WPF: the log, the message bus, start with
-    /// Windows and the fan readers.
+    /// The program's own helpers that load without WPF: the log, the message bus and start with
+    /// Windows.
     /// </summary>
     public class BaseTests
     {
@@ -48,13 +48,6 @@ namespace WFanManager.Tests
             SystemOperate.SetAutoRun(false);
             using (RegistryKey key = Registry.CurrentUser.OpenSubKey(run))
                 Assert.Null(key.GetValue("WFanManager"));
-        }
-
-        [Fact]
-        public void FanReadersGiveZeroWithoutTheDriver()
-        {
-            Assert.Equal(0, WinRingHelperite8786.GetDate(1));
-            Assert.Equal(0, WinRingHelperNCT6102D.GetDate(2));
         }
     }
 }

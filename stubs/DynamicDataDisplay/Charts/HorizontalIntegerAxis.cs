@@ -8,13 +8,6 @@ namespace Microsoft.Research.DynamicDataDisplay.Charts.Axes
     /// </summary>
     public class HorizontalIntegerAxis : Border
     {
-        public HorizontalIntegerAxis()
-        {
-            Height = 1;
-            VerticalAlignment = System.Windows.VerticalAlignment.Bottom;
-            Background = System.Windows.Media.Brushes.Gray;
-        }
-
         /// <summary>
         /// The position on the chart's x scale of a number on this axis.
         /// </summary>

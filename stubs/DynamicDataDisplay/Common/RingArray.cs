@@ -23,8 +23,6 @@ namespace Microsoft.Research.DynamicDataDisplay.Common
 
         public void Add(T item)
         {
-            if (capacity <= 0)
-                return;
             if (items.Count == capacity)
                 items.Dequeue();
             items.Enqueue(item);

@@ -24,12 +24,12 @@ namespace Microsoft.Research.DynamicDataDisplay.DataSources
     public class EnumerableDataSource<T> : IPointDataSource
     {
         private readonly IEnumerable<T> data;
-        private Func<T, double> xMapping = item => 0;
-        private Func<T, double> yMapping = item => 0;
+        private Func<T, double> xMapping;
+        private Func<T, double> yMapping;
 
         public EnumerableDataSource(IEnumerable<T> data)
         {
-            this.data = data ?? throw new ArgumentNullException(nameof(data));
+            this.data = data;
             if (data is INotifyCollectionChanged observable)
                 observable.CollectionChanged += (s, e) => DataChanged?.Invoke(this, EventArgs.Empty);
         }
