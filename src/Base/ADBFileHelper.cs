@@ -44,16 +44,18 @@ namespace WFanManager.Base
             }
             catch (Exception)
             {
+                // Shutdown throws on a socket whose link has dropped; the socket is closed and
+                // replaced all the same, so the next call connects again.
                 try
                 {
                     _sock.Shutdown(SocketShutdown.Both);
-                    _sock.Close();
-                    _sock = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
                 }
                 catch (Exception)
                 {
 
                 }
+                _sock.Close();
+                _sock = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
             }
             try
             {
@@ -135,9 +137,15 @@ namespace WFanManager.Base
             }
             catch (Exception)
             {
-                // Unlike sendData, Shutdown here is not guarded, so it can throw out of this
-                // method on a never-connected socket.
-                _sock.Shutdown(SocketShutdown.Both);
+                // As in sendData, the socket is replaced even when Shutdown throws.
+                try
+                {
+                    _sock.Shutdown(SocketShutdown.Both);
+                }
+                catch (Exception)
+                {
+
+                }
                 _sock.Close();
                 _sock = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
             }
@@ -182,9 +190,9 @@ namespace WFanManager.Base
             cmd.Add(0xaa);
             cmd.Add(0xf5);
 
-            // Length 4 counts sequence, command and the two payload bytes, excluding header and
-            // checksum.
-            cmd.AddRange(BitConverter.GetBytes((ushort)4));//长度
+            // Length 5 counts sequence, command, the two payload bytes and the checksum, excluding
+            // the header and the length itself.
+            cmd.AddRange(BitConverter.GetBytes((ushort)5));//长度
             // Called with 0, so the sequence byte is always 1 for this command.
             cmd.Add((byte)GetserialNumber(0));//序列号
             cmd.Add(0x07);//命令码
@@ -288,9 +296,8 @@ namespace WFanManager.Base
             cmd.Add(0x22);//命令码
             cmd.Add((byte)type);//背景种类
             cmd.AddRange(BitConverter.GetBytes((ushort)showData));//显示参数
-            // The unit uses the system ANSI code page, unlike the UTF-8 file name, so the byte
-            // count depends on the locale.
-            byte[] array2 = System.Text.Encoding.Default.GetBytes(Unit);
+            // The unit is UTF-8 like the file name: ℃ and ℉ take the 3 bytes of the field.
+            byte[] array2 = System.Text.Encoding.UTF8.GetBytes(Unit);
             // A unit longer than 3 bytes is omitted with no padding, making the frame shorter than
             // its declared length.
             if (array2.Length <= 3)

@@ -11,11 +11,11 @@ namespace WFanManager.Tests
         [Fact]
         public void CheckSumAddsTheFrameBytesWrappingAtByteSize()
         {
-            // A brightness frame as ADBFileHelper.Set_Brightness builds it: aa f5, length 4,
+            // A brightness frame as ADBFileHelper.Set_Brightness builds it: aa f5, length 5,
             // sequence 1, command 07, selector 00, brightness 100.
-            byte[] frame = { 0xaa, 0xf5, 0x04, 0x00, 0x01, 0x07, 0x00, 0x64 };
+            byte[] frame = { 0xaa, 0xf5, 0x05, 0x00, 0x01, 0x07, 0x00, 0x64 };
 
-            Assert.Equal((byte)((0xaa + 0xf5 + 0x04 + 0x01 + 0x07 + 0x64) % 256), DataHandle.CheckSum(frame, frame.Length, 0));
+            Assert.Equal((byte)((0xaa + 0xf5 + 0x05 + 0x01 + 0x07 + 0x64) % 256), DataHandle.CheckSum(frame, frame.Length, 0));
         }
 
         [Fact]
