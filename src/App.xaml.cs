@@ -613,9 +613,9 @@ namespace WFanManager
         }
 
         /// <summary>
-        /// Advances the ordered rotation by the ks index. Images get a 30 s interval and are pushed
-        /// to the page and the device. A video sets the interval to zero, so the next tick follows
-        /// at once.
+        /// Advances the ordered rotation by the ks index and shows the file on the page and the
+        /// device. Images get a 30 s interval. A video pauses the rotation until it has played, and
+        /// its zero interval lets the next tick follow at once.
         /// </summary>
         private void TimerOrderPlay_Tick(object sender, EventArgs e)
         {
@@ -637,11 +637,11 @@ namespace WFanManager
                         {
                             Timer_OrderPlay.Interval = TimeSpan.FromSeconds(30);
                             shareData.CurrentPlayFiles.CurrentFile = shareData.CurrentPlayFiles.PlayFileList[i];
-                            if (CurrentPage == "PageXS")
-                                CheckImageVideoType(PageXSViewModel.XSIV, true);
-                            else
-                                CheckImageVideoType(PageYJViewModel.YJIV, true);
                         }
+                        if (CurrentPage == "PageXS")
+                            CheckImageVideoType(PageXSViewModel.XSIV, true);
+                        else
+                            CheckImageVideoType(PageYJViewModel.YJIV, true);
                     }
                 }
 
@@ -851,8 +851,9 @@ namespace WFanManager
         }
 
         /// <summary>
-        /// Picks a random list entry. Next(0, 0) returns 0, so an empty list shows nothing. Images
-        /// stay for 60 s, and a video sets the interval to zero.
+        /// Picks a random list entry and shows it on the page and the device. Next(0, 0) returns 0,
+        /// so an empty list shows nothing. Images stay for 60 s; a video pauses the rotation until
+        /// it has played, and its zero interval lets the next tick follow at once.
         /// </summary>
         private void TimerRandomPlay_Tick(object sender, EventArgs e)
         {
@@ -876,11 +877,11 @@ namespace WFanManager
                         {
                             Timer_RandomPlay.Interval = TimeSpan.FromSeconds(60);
                             shareData.CurrentPlayFiles.CurrentFile = shareData.CurrentPlayFiles.PlayFileList[i];
-                            if (CurrentPage == "PageXS")
-                                CheckImageVideoType(PageXSViewModel.XSIV, true);
-                            else
-                                CheckImageVideoType(PageYJViewModel.YJIV, true);
                         }
+                        if (CurrentPage == "PageXS")
+                            CheckImageVideoType(PageXSViewModel.XSIV, true);
+                        else
+                            CheckImageVideoType(PageYJViewModel.YJIV, true);
                     }
                 }
             }

@@ -92,9 +92,8 @@ namespace WFanManager.Base
                     }
                 }
 
-                // The count is checked before the append and only one oldest child is dropped per
-                // call, so the list does not shrink back if it is already well over the limit.
-                if (nl.Count > 10) //限制历史播放文件最多10个
+                // The oldest entries are dropped before the append, so at most 10 remain after it.
+                while (nl.Count >= 10) //限制历史播放文件最多10个
                 {
                     node1.RemoveChild(node1.ChildNodes[0]);
                 }

@@ -220,9 +220,9 @@ namespace WFanManager.ViewModel
                 if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
                     FileInfo fInfo = new FileInfo(dialog.FileName);
-                    // The limit is 1024 * 1000 * 1000 = 1,024,000,000 bytes. Anything larger is
-                    // rejected before it is copied.
-                    if (fInfo.Length > 1024 * 1000 * 1000)//文件大于1GB
+                    // The limit is 1 GB (1024 * 1024 * 1024 bytes). Anything larger is rejected
+                    // before it is copied.
+                    if (fInfo.Length > 1024 * 1024 * 1024)//文件大于1GB
                     {
                         Message.Show(App.Current.FindResource("Txt_媒体文件最大支持1GB").ToString());
                         return;
@@ -235,10 +235,10 @@ namespace WFanManager.ViewModel
                     if (dialog.FileName.ToLower().EndsWith(".mp4") || dialog.FileName.ToLower().EndsWith(".avi")|| dialog.FileName.ToLower().EndsWith(".gif"))
                     {
                         VideoHelper.GetMovWidthAndHeight(dialog.FileName, out int? width, out int? height);
-                        // A file is rejected only when both sides exceed the limit in one
-                        // orientation. For example, 2560x1440 fails. If a dimension comes back
-                        // null, the lifted comparisons are false and the file passes.
-                        if((width > 1920 && height > 1080) || (width > 1080 && height > 1920))
+                        // A file is rejected when it fits neither 1920x1080 nor 1080x1920. For
+                        // example, 2560x1080 fails. If both dimensions come back null, the lifted
+                        // comparisons are false and the file passes.
+                        if((width > 1920 || height > 1080) && (width > 1080 || height > 1920))
                         {
                             Message.Show(App.Current.FindResource("Txt_仅支持1920*1080P及以下分辨率显示").ToString());
                             return;
@@ -657,7 +657,10 @@ namespace WFanManager.ViewModel
 
                 App.InitPlayFile();
 
-                App.OrderStartLoop();
+                if (met.IsChecked == true)
+                    App.OrderStartLoop();
+                else
+                    App.StopLoop();
             }
             catch (Exception ex)
             {
@@ -700,7 +703,10 @@ namespace WFanManager.ViewModel
 
                 App.InitPlayFile();
 
-                App.RandomStartLoop();
+                if (met.IsChecked == true)
+                    App.RandomStartLoop();
+                else
+                    App.StopLoop();
             }
             catch (Exception ex)
             {

@@ -56,12 +56,12 @@ namespace WFanManager.Tests
         [Fact]
         public void AFullHistoryDropsItsOldestEntry()
         {
-            WriteFile(Enumerable.Range(1, 11).Select(i => "key=\"Files\" value=\"/LocalVideo/" + i + ".jpg\"").ToArray());
+            WriteFile(Enumerable.Range(1, 10).Select(i => "key=\"Files\" value=\"/LocalVideo/" + i + ".jpg\"").ToArray());
 
             XmlHelper.WritePlayFileInfo(file, "sys", "/LocalVideo/new.jpg");
 
             List<string> history = History();
-            Assert.Equal(11, history.Count);
+            Assert.Equal(10, history.Count);
             Assert.Equal("/LocalVideo/2.jpg", history.First());
             Assert.Equal("/LocalVideo/new.jpg", history.Last());
         }
