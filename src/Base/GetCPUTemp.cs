@@ -240,9 +240,9 @@ namespace WFanManager.Base
                   }
                   if (Is_AMD_Cpu())
                   {
-                    // The motherboard temperature is used only while CCD1 has given no value; once
-                    // the field is set, this step stops applying.
-                    if (sensor.SensorType == SensorType.Temperature && shareData.CpuWenDu.DataValue == "")//AMD温度采集为空时采用主板温度
+                    // The motherboard temperature stands in on every reading of a CPU that has no
+                    // CCD1 sensor.
+                    if (sensor.SensorType == SensorType.Temperature && !computer.Hardware.Any(cpu => cpu.HardwareType == HardwareType.Cpu && cpu.Sensors.Any(s => s.SensorType == SensorType.Temperature && s.Name.Contains("CCD1"))))//AMD温度采集为空时采用主板温度
                     {
                       if (App.Temperature == "摄氏度/℃" || App.Temperature == "Centigrade/℃")
                       {

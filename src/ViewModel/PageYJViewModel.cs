@@ -234,11 +234,9 @@ namespace WFanManager.ViewModel
             {
                 this.currentSecond++;
                 int num = currentSecond;
-                // value is shared across the three blocks, so an empty reading reuses the value
-                // from the block before it instead of zero.
-                double value = 0;
                 // 温度（CPU封面温度）
                 {
+                    double value = 0;
                     if (!string.IsNullOrEmpty(pageYJModel.CpuWenDu.DataValue))
                     {
                         value = Convert.ToDouble(pageYJModel.CpuWenDu.DataValue);
@@ -248,6 +246,7 @@ namespace WFanManager.ViewModel
 
                 //温度（CPU核心温度）
                 {
+                    double value = 0;
                     if (!string.IsNullOrEmpty(pageYJModel.CpuHxWenDu.DataValue))
                     {
                         value = Convert.ToDouble(pageYJModel.CpuHxWenDu.DataValue);
@@ -257,6 +256,7 @@ namespace WFanManager.ViewModel
 
                 //CPU负载（CPU利用率）
                 {
+                    double value = 0;
                     if (!string.IsNullOrEmpty(pageYJModel.CpuFuZai.DataValue))
                     {
                         value = Convert.ToDouble(pageYJModel.CpuFuZai.DataValue);
