@@ -1,6 +1,7 @@
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using WFanManager.Base;
 using Xunit;
@@ -8,8 +9,8 @@ using Xunit;
 namespace WFanManager.Tests
 {
     /// <summary>
-    /// The program's own helpers that load without WPF: the log, the message bus and start with
-    /// Windows.
+    /// The program's own helpers that load without WPF: the log, the message bus, start with
+    /// Windows, and the version that the settings page shows and the updater compares.
     /// </summary>
     public class BaseTests
     {
@@ -48,6 +49,14 @@ namespace WFanManager.Tests
             SystemOperate.SetAutoRun(false);
             using (RegistryKey key = Registry.CurrentUser.OpenSubKey(run))
                 Assert.Null(key.GetValue("WFanManager"));
+        }
+
+        [Fact]
+        public void TheProgramsProductVersionIsAPlainVersionForTheUpdaterToCompare()
+        {
+            string version = FileVersionInfo.GetVersionInfo(typeof(XmlHelper).Assembly.Location).ProductVersion;
+
+            Assert.Equal(version, new Version(version).ToString());
         }
     }
 }
