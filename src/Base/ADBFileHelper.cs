@@ -100,16 +100,27 @@ namespace WFanManager.Base
         /// <param name="socket"></param>
         public static void AsynRecive(Socket socket)
         {
-            // Re-arms itself after each read; received bytes are discarded.
+            // Re-arms itself after each read; received bytes are discarded. A read of 0 bytes
+            // (the peer has closed) or a failed read closes the socket instead.
             byte[] _buffer = new byte[8];
             try
             {
                 socket.BeginReceive(_buffer, 0, _buffer.Length, SocketFlags.None, asyncResult =>
                 {
-                    //完成接收数据请求的异步发送
-                    socket.EndReceive(asyncResult);
-                    //获取的数据存放在data
-                    AsynRecive(socket);
+                    try
+                    {
+                        //完成接收数据请求的异步发送
+                        //获取的数据存放在data
+                        if (socket.EndReceive(asyncResult) > 0)
+                            AsynRecive(socket);
+                        else
+                            socket.Close();
+                    }
+                    catch (Exception e)
+                    {
+                        LogHelper.Info("接收设备数据异常：" + e.Message);
+                        socket.Close();
+                    }
                 }, null);
             }
             catch (Exception e)
@@ -298,13 +309,14 @@ namespace WFanManager.Base
             cmd.AddRange(BitConverter.GetBytes((ushort)showData));//显示参数
             // The unit is UTF-8 like the file name: ℃ and ℉ take the 3 bytes of the field.
             byte[] array2 = System.Text.Encoding.UTF8.GetBytes(Unit);
-            // A unit longer than 3 bytes is omitted with no padding, making the frame shorter than
-            // its declared length.
+            // A unit longer than 3 bytes is sent as an empty field, so the frame keeps its
+            // declared length.
             if (array2.Length <= 3)
             {
                 cmd.AddRange(array2);
                 DataHandle.List_Add(cmd, 0, 3 - array2.Length);
             }
+            else { DataHandle.List_Add(cmd, 0, 3); }
             byte[] array1 = System.Text.Encoding.UTF8.GetBytes(FileName);
             if (array1.Length <= 32)
             {

@@ -25,8 +25,8 @@ namespace WFanManager.Base
         /// </summary>
         public static string SendAdbCmd(string cmd)
         {
-            // Blocks until adb exits; only standard output is captured, with stderr not
-            // redirected.
+            // Blocks until adb exits; standard output is returned with adb's error output after
+            // it, where adb reports a failed command.
             string output = "";
             string path = Application.StartupPath + "\\ADB\\adb.exe";
             Process p = new Process
@@ -38,19 +38,21 @@ namespace WFanManager.Base
                     UseShellExecute = false,
                     RedirectStandardInput = true,
                     RedirectStandardOutput = true,
-                    RedirectStandardError = false,
+                    RedirectStandardError = true,
                     CreateNoWindow = true
                 }
             };
             p.Start();
-            // Output is read before WaitForExit so a full output pipe cannot stall the child
-            // process.
+            // Both outputs are read before WaitForExit, the error output alongside, so a full
+            // pipe cannot stall the child process.
+            var error = p.StandardError.ReadToEndAsync();
             string text = p.StandardOutput.ReadToEnd();
             if (text != null)
             {
                 output = text;
             }
             p.WaitForExit();
+            output += error.Result;
             p.Close();
             p.Dispose();
             return output;
@@ -131,8 +133,8 @@ namespace WFanManager.Base
             string order = "-s " + ConnectDeviceID + " push \"" + filePath + "\"" + " \"/storage/emulated/0/ota_package/update.zip\"";
             LogHelper.Debug("cmd=" + order);
             string str = SendAdbCmd(order);
-            // Always returns true; the push output is not inspected.
-            return true;
+            // adb reports a finished push as "1 file pushed"; anything else is a failure.
+            return str.Contains("pushed");
         }
 
         /// <summary>
@@ -153,10 +155,9 @@ namespace WFanManager.Base
         /// </summary>
         public static bool ReBootDevice()
         {
-            // A successful reboot normally prints nothing, so this check may report false even
-            // when the reboot happened.
+            // A successful reboot prints nothing; a failed one prints adb's error.
             string str = SendAdbCmd("-s " + ConnectDeviceID + " reboot");
-            if (str.ToString().Contains("Success"))
+            if (str.ToString().Trim() == "")
             {
                 return true;
             }

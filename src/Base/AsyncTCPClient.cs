@@ -38,12 +38,28 @@ namespace WFanManager.Base
             }
             catch (Exception ex)
             {
-                // If reconnecting here throws, the exception leaves sendData before anything is
-                // logged.
-                _sock.Shutdown(SocketShutdown.Both);
+                // Shutdown throws on a never-connected socket, and the reconnect fails while the
+                // device or the port forward is not ready, so both are guarded: the socket is
+                // replaced and the error logged all the same, and the send below then fails as
+                // not connected.
+                try
+                {
+                    _sock.Shutdown(SocketShutdown.Both);
+                }
+                catch (Exception)
+                {
+
+                }
                 _sock.Close();
                 _sock = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-                _sock.Connect(new IPEndPoint(IPAddress.Parse("127.0.0.1"), port));
+                try
+                {
+                    _sock.Connect(new IPEndPoint(IPAddress.Parse("127.0.0.1"), port));
+                }
+                catch (Exception)
+                {
+
+                }
                 LogHelper.Error(ex.Message+ex.StackTrace);
             }
             try
@@ -98,10 +114,11 @@ namespace WFanManager.Base
                         }
                         catch (Exception e)
                         {
+                            // A failed connect closes its socket, so failed calls leave none open.
                             LogHelper.Error("设备未连接：" + e.StackTrace);
+                            client.Close();
+                            return;
                         }
-                        // Send and receive start even after EndConnect failed; those calls then
-                        // fail inside their own handlers.
                         AsynSend(client, data);
                         AsynRecive(client);
 
@@ -133,9 +150,16 @@ namespace WFanManager.Base
                 //异步发送数据
                 socket.BeginSend(data, 0, data.Length, SocketFlags.None, asyncResult =>
                 {
-                    //完成消息的异步发送
-                    socket.EndSend(asyncResult);
-
+                    // Caught here: an exception on this pool thread would end the program.
+                    try
+                    {
+                        //完成消息的异步发送
+                        socket.EndSend(asyncResult);
+                    }
+                    catch (Exception e)
+                    {
+                        LogHelper.Info("异常信息：" + e.Message);
+                    }
                 }, null);
             }
             catch (Exception e)
@@ -153,14 +177,25 @@ namespace WFanManager.Base
             byte[] _buffer = new byte[1024];
             try
             {
-                // Re-arms after each read and discards the data; an EndReceive exception escapes
-                // on a pool thread and is not caught here.
+                // Re-arms after each read and discards the data. A read of 0 bytes (the peer has
+                // closed) or a failed read closes the socket instead; the exception is caught on
+                // this pool thread.
                 socket.BeginReceive(_buffer, 0, _buffer.Length, SocketFlags.None, asyncResult =>
                 {
-                    //完成接收数据请求的异步发送
-                    socket.EndReceive(asyncResult);
-                    //获取的数据存放在data
-                    AsynRecive(socket);
+                    try
+                    {
+                        //完成接收数据请求的异步发送
+                        //获取的数据存放在data
+                        if (socket.EndReceive(asyncResult) > 0)
+                            AsynRecive(socket);
+                        else
+                            socket.Close();
+                    }
+                    catch (Exception e)
+                    {
+                        LogHelper.Info("异常信息：" + e.Message);
+                        socket.Close();
+                    }
                 }, null);
             }
             catch (Exception e)

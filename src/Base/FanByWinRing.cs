@@ -191,9 +191,8 @@ namespace WFanManager.Base
     {
       int fan_rpm = 0;
 
-      // The count is read from register 0x0D (low byte) and 0x18 (high byte). A count of 0 makes
-      // the floating-point division give infinity, and the cast to int then produces an undefined
-      // value.
+      // The count is read from register 0x0D (low byte) and 0x18 (high byte). A count of 0 (the
+      // fan stopped or absent) gives 0 RPM.
       MyOls.WriteIoPortByte(FanByWinRing.ec_addr_port, 0x0d);
       byte h1 = MyOls.ReadIoPortByte(FanByWinRing.ec_data_port);
 
@@ -201,7 +200,7 @@ namespace WFanManager.Base
       byte h2 = MyOls.ReadIoPortByte(FanByWinRing.ec_data_port);
       fan_rpm = ((h2 << 8) | h1);
       // 1.35e6 / (2 * count): a count of 675 gives 1000 RPM.
-      return (int)(1.35 * Math.Pow(10, 6) / (fan_rpm * 2));
+      return fan_rpm == 0 ? 0 : (int)(1.35 * Math.Pow(10, 6) / (fan_rpm * 2));
 
 
     }
@@ -217,7 +216,7 @@ namespace WFanManager.Base
       MyOls.WriteIoPortByte(FanByWinRing.ec_addr_port, 0x19);
       byte h2 = MyOls.ReadIoPortByte(FanByWinRing.ec_data_port);
       fan_rpm = ((h2 << 8) | h1);
-      return (int)(1.35 * Math.Pow(10, 6) / (fan_rpm * 2));
+      return fan_rpm == 0 ? 0 : (int)(1.35 * Math.Pow(10, 6) / (fan_rpm * 2));
 
 
     }
@@ -234,7 +233,7 @@ namespace WFanManager.Base
       MyOls.WriteIoPortByte(FanByWinRing.ec_addr_port, 0x1a);
       byte h2 = MyOls.ReadIoPortByte(FanByWinRing.ec_data_port);
       fan_rpm = ((h2 << 8) | h1);
-      return (int)(1.35 * Math.Pow(10, 6) / (fan_rpm * 2));
+      return fan_rpm == 0 ? 0 : (int)(1.35 * Math.Pow(10, 6) / (fan_rpm * 2));
 
 
     }
@@ -247,7 +246,7 @@ namespace WFanManager.Base
       MyOls.WriteIoPortByte(FanByWinRing.ec_addr_port11, 0x19);
       byte h3 = MyOls.ReadIoPortByte(FanByWinRing.ec_data_port11);
       fan_rpm = (int)h3;
-      return (int)(1.35 * Math.Pow(10, 6) / (fan_rpm * 2));
+      return fan_rpm == 0 ? 0 : (int)(1.35 * Math.Pow(10, 6) / (fan_rpm * 2));
     }
     public int GetSysFanRpm()
     {
@@ -260,7 +259,7 @@ namespace WFanManager.Base
       byte h2 = MyOls.ReadIoPortByte(FanByWinRing.ec_data_port);
 
       fan_rpm = ((h2 << 8) | h1);
-      return (int)(1.35 * Math.Pow(10, 6) / (fan_rpm * 2));
+      return fan_rpm == 0 ? 0 : (int)(1.35 * Math.Pow(10, 6) / (fan_rpm * 2));
     }
 
   }

@@ -10,7 +10,8 @@ namespace WFanManager.Tests
 {
     /// <summary>
     /// The program's own helpers that load without WPF: the log, the message bus, start with
-    /// Windows, and the version that the settings page shows and the updater compares.
+    /// Windows, the fan readers, and the version that the settings page shows and the updater
+    /// compares.
     /// </summary>
     public class BaseTests
     {
@@ -49,6 +50,17 @@ namespace WFanManager.Tests
             SystemOperate.SetAutoRun(false);
             using (RegistryKey key = Registry.CurrentUser.OpenSubKey(run))
                 Assert.Null(key.GetValue("WFanManager"));
+        }
+
+        [Fact]
+        public void AStoppedFanWhoseCountReadsZeroHasZeroRpm()
+        {
+            // Without the driver every port reads 0, the count of a fan that stands still.
+            FanByWinRing fans = new FanByWinRing();
+            fans.Initialize();
+
+            Assert.Equal(new[] { 0, 0, 0, 0, 0 },
+                new[] { fans.GetFanRpm(), fans.GetFan2Rpm(), fans.GetFan3Rpm(), fans.GetFanRpm11(), fans.GetSysFanRpm() });
         }
 
         [Fact]
