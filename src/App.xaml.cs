@@ -187,6 +187,9 @@ namespace WFanManager
             catch (Exception ex)
             {
                 LogHelper.Error("应用初始化发送错误App.xaml.cs63:" + ex.Message);
+                // No window was shown, so the program ends instead of running on unseen and
+                // holding the single-instance mutex.
+                Shutdown();
             }
         }
 
@@ -486,8 +489,13 @@ namespace WFanManager
         {
             if (StopCheckConnection)
                 return;
+            // A device that is gone gets screen-on, the current file, updates and the files
+            // again when it is back.
             if (!CheckSheBei())
+            {
+                isPushData = false;
                 return;
+            }
             try
             {
                 if (isPushData)
@@ -1220,9 +1228,17 @@ namespace WFanManager
         void Del_LogDirectory()
         {
             var path = AppDomain.CurrentDomain.BaseDirectory + "Log";
-            if (Directory.Exists(path))
+            // A log file held open elsewhere keeps the folder; the start goes on all the same.
+            try
             {
-                Directory.Delete(path, true);
+                if (Directory.Exists(path))
+                {
+                    Directory.Delete(path, true);
+                }
+            }
+            catch (Exception ex)
+            {
+                LogHelper.Error("删除日志发生错误App.xaml.cs：" + ex.Message);
             }
         }
 

@@ -81,6 +81,9 @@ namespace WFanManager.Base
                     isConnect = true;
                 }
             }
+            // Once no device is attached, the files are pushed again to the next one.
+            if (!isConnect)
+                PushFile_Lists.Clear();
             return isConnect;
         }
 
@@ -92,8 +95,8 @@ namespace WFanManager.Base
         public static void PushFile(string filePath, string fileName)
         {
             string str = filePath;
-            // A path is pushed at most once per process run; later calls with the same path return
-            // even if the first push failed.
+            // A path is pushed at most once while a device stays attached; later calls with the
+            // same path return even if the first push failed.
             foreach (var item in PushFile_Lists)
             {
                 if(str == item)

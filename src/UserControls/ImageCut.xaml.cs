@@ -122,6 +122,8 @@ namespace WFanManager.UserControls
             this.rotater.CenterX = transPoint.X;
             this.rotater.CenterY = transPoint.Y;
             this.rotater.Angle += 90;
+            // Released again, so only a left press drags the image.
+            this.SoureceImage.ReleaseMouseCapture();
         }
 
 

@@ -50,6 +50,8 @@ namespace WFanManager.UserControls {
                         // that MyWidth/MyHeight gave it. Set those before choosing Video.
                         MyVideo.Width = MyDockPanel.Width;
                         MyVideo.Height = MyDockPanel.Height;
+                        // Detached first, so setting Video again keeps one handler.
+                        MyVideo.MediaEnded -= MyVideo_MediaEnded;
                         MyVideo.MediaEnded += MyVideo_MediaEnded;
                         MyVideo.Source = new Uri(System.Windows.Forms.Application.StartupPath + SourceUrl, UriKind.RelativeOrAbsolute);
                         // The video is always Uniform when chosen, whatever Stretch was set
@@ -59,7 +61,8 @@ namespace WFanManager.UserControls {
                         // silent.
                         MyVideo.Volume = 0;
                         MyVideo.Play();
-                        XamlAnimatedGif.AnimationBehavior.SetSourceUri(MyImage, pUri);
+                        // The image is cleared; the video is no picture to load into it.
+                        XamlAnimatedGif.AnimationBehavior.SetSourceUri(MyImage, null);
                         MyImage.Source = null;
                         break;
                     // Any other value behaves exactly like Image.
@@ -290,7 +293,7 @@ namespace WFanManager.UserControls {
         /// 调用播放器播完视频和GIF动画的事件
         /// </summary>
         public static readonly RoutedEvent PlayCompleteEvent = EventManager.RegisterRoutedEvent(
-            "PlayCompleteEvent", RoutingStrategy.Bubble, typeof(RoutedPropertyChangedEventArgs<object>), typeof(ImageVideo));
+            "PlayCompleteEvent", RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(ImageVideo));
         /// <summary>
         /// This bubbles up from the control, so a parent element can handle it.
         /// </summary>

@@ -46,15 +46,17 @@ namespace WFanManager.View
         {
             try
             {
-                // The live value is refreshed only while CurrentShowData is not null.
+                // The live value is refreshed only while CurrentShowData is not null, and only
+                // until the window is closed.
                 App.shareData.PropertyChanged += ShareData_PropertyChanged;
+                Closed += (s, e) => App.shareData.PropertyChanged -= ShareData_PropertyChanged;
                 InitializeComponent();
                 // The extension is lowercased, so the checks below (which read SourceUrl built
                 // from it) ignore the case of the original name.
                 string KZM = Path.GetExtension(ShowFileName).ToLower();
-                // The name has one-second resolution. File.Copy does not overwrite, so a second
-                // copy in the same second throws, and the error is only logged.
-                string NewName = DateTime.Now.ToString("yyMMddHHmmss") + KZM;
+                // The name goes down to the millisecond, so copies made in the same second do not
+                // collide; File.Copy does not overwrite.
+                string NewName = DateTime.Now.ToString("yyMMddHHmmssfff") + KZM;
                 string TempUrl = AppDomain.CurrentDomain.BaseDirectory.Replace("\\", "/") + "LocalVideo/" + NewName;
                 // The dialog works on a copy, so Cancel and crop can delete it without touching
                 // the user's file.
@@ -147,9 +149,10 @@ namespace WFanManager.View
         {
             try
             {
-                // After a crop, this points to the new PNG and not to the first copy.
+                // After a crop, this points to the new PNG and not to the first copy. When the copy
+                // failed there is no file, and nothing is saved.
                 ImageVideoUrl = myImg.SourceUrl;
-                this.DialogResult = true;
+                this.DialogResult = ImageVideoUrl != "";
             }
             catch (Exception) { }
         }
@@ -230,7 +233,7 @@ namespace WFanManager.View
                     {
                         ImageCut.Visibility = Visibility.Hidden;
                         //命名一个名称
-                        string sNewName = DateTime.Now.ToString("yyMMddHHmmss") + ".png";
+                        string sNewName = DateTime.Now.ToString("yyMMddHHmmssfff") + ".png";
                         using (FileStream fs = new FileStream(AppDomain.CurrentDomain.BaseDirectory.Replace("\\", "/") + "/LocalVideo/" + sNewName, FileMode.Create))
                         {
                             //图片保存为PNG格式

@@ -246,10 +246,10 @@ namespace WFanManager.ViewModel
 
                         //视频文件复制到LocalVideo文件夹下
                         string extName = System.IO.Path.GetExtension(dialog.FileName).ToLower();
-                        // The name is a timestamp down to the second, for example
-                        // 240105143000.mp4. Two copies made within the same second collide,
-                        // File.Copy throws, and the error is only logged.
-                        string newFileName = System.DateTime.Now.ToString("yyMMddHHmmss") + extName;
+                        // The name is a timestamp down to the millisecond, for example
+                        // 240105143000123.mp4, so copies made within the same second do not
+                        // collide.
+                        string newFileName = System.DateTime.Now.ToString("yyMMddHHmmssfff") + extName;
                         string newFileFullPath = AppDomain.CurrentDomain.BaseDirectory.Replace("\\", "/") + "LocalVideo/" + newFileName;
 
                         System.IO.File.Copy(dialog.FileName, newFileFullPath);
@@ -741,9 +741,12 @@ namespace WFanManager.ViewModel
         /// <returns></returns>
         private static BitmapSource LoadImage(string path)
         {
-            var fs = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read);
-            var bmp = BitmapFrame.Create(fs, BitmapCreateOptions.None, BitmapCacheOption.OnLoad);
-            return bmp;
+            // OnLoad reads the whole picture here, so the file is closed again at once.
+            using (var fs = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read))
+            {
+                var bmp = BitmapFrame.Create(fs, BitmapCreateOptions.None, BitmapCacheOption.OnLoad);
+                return bmp;
+            }
         }
 
         /// <summary>
