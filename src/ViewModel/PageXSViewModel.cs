@@ -741,12 +741,8 @@ namespace WFanManager.ViewModel
         /// <returns></returns>
         private static BitmapSource LoadImage(string path)
         {
-            // OnLoad reads the whole picture here, so the file is closed again at once.
-            using (var fs = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read))
-            {
-                var bmp = BitmapFrame.Create(fs, BitmapCreateOptions.None, BitmapCacheOption.OnLoad);
-                return bmp;
-            }
+            // ImageHelper reads the whole picture and closes the file again at once.
+            return ImageHelper.LoadImage(path);
         }
 
         /// <summary>
