@@ -7,7 +7,7 @@ namespace WFanManager.Base
     /// <summary>
     /// 图片加载
     /// </summary>
-    public class ImageHelper
+    public partial class ImageHelper
     {
         /// <summary>
         /// 把图片整个读入内存，文件随后即可删除或替换

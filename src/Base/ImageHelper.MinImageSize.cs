@@ -4,7 +4,7 @@ using System.Windows.Media.Imaging;
 
 namespace WFanManager.Base
 {
-	public class ImageHelper1
+	public partial class ImageHelper
 	{
 		private const double DEFAULT_WIDTH = 200.0;
 
@@ -12,7 +12,7 @@ namespace WFanManager.Base
 
 		public static Size GetMinImageSize(string imagePath)
 		{
-			Size result = new Size(200.0, 200.0);
+			Size result = new Size(DEFAULT_WIDTH, DEFAULT_HEIGHT);
 			try
 			{
 				BitmapImage bitmapImage = new BitmapImage(new Uri(imagePath, UriKind.RelativeOrAbsolute));
@@ -20,13 +20,13 @@ namespace WFanManager.Base
 				// takes the else branch and gives 200x200.
 				if (bitmapImage.PixelWidth > bitmapImage.PixelHeight)
 				{
-					result.Height = 200.0;
-					result.Width = (double)bitmapImage.PixelWidth * 200.0 / (double)bitmapImage.PixelHeight;
+					result.Height = DEFAULT_HEIGHT;
+					result.Width = bitmapImage.PixelWidth * DEFAULT_HEIGHT / bitmapImage.PixelHeight;
 				}
 				else
 				{
-					result.Width = 200.0;
-					result.Height = (double)bitmapImage.PixelHeight * 200.0 / (double)bitmapImage.PixelWidth;
+					result.Width = DEFAULT_WIDTH;
+					result.Height = bitmapImage.PixelHeight * DEFAULT_WIDTH / bitmapImage.PixelWidth;
 				}
 			}
 			catch (Exception)
