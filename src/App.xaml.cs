@@ -1139,7 +1139,7 @@ namespace WFanManager
             Timer_RandomPlay.Stop();
             Timer_GetShareData.Stop();
             Timer_GetShareData.Dispose();
-            CloseFFmepg();
+            CloseFFmpeg();
             CloseAutoUpdater();
             CloseADB();
         }
@@ -1163,9 +1163,9 @@ namespace WFanManager
         }
 
         /// <summary>
-        /// 关闭FFmepg
+        /// 关闭FFmpeg
         /// </summary>
-        public static void CloseFFmepg()
+        public static void CloseFFmpeg()
         {
             try
             {
@@ -1175,7 +1175,7 @@ namespace WFanManager
             }
             catch (Exception ex)
             {
-                LogHelper.Error("关闭FFMepg发生错误App.xaml.cs：" + ex.Message);
+                LogHelper.Error("关闭FFmpeg发生错误App.xaml.cs：" + ex.Message);
             }
         }
 
