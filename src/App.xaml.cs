@@ -956,28 +956,28 @@ namespace WFanManager
         {
             int CpuSbzs = 0;
             int CpuJxfs = 0;
-            CpuSbzs = WinRingHelperite8786.GetDate(0x1);
-            CpuJxfs = WinRingHelperite8786.GetDate(0x2);
+            CpuSbzs = WinRingHelperite8786.GetData(0x1);
+            CpuJxfs = WinRingHelperite8786.GetData(0x2);
 
             LogHelper.Debug(string.Format("CpuSbzs={0},CpuJxfs={1}", CpuSbzs, CpuJxfs));
 
             if (CpuSbzs <= 0)
             {
-                CpuSbzs = WinRingHelperNCT5532D.GetDate(0x2);
+                CpuSbzs = WinRingHelperNCT5532D.GetData(0x2);
             }
             if (CpuJxfs <= 0)
             {
-                CpuJxfs = WinRingHelperNCT5532D.GetDate(0x1);
+                CpuJxfs = WinRingHelperNCT5532D.GetData(0x1);
             }
 
             LogHelper.Debug(string.Format("CpuSbzs={0},CpuJxfs={1}", CpuSbzs, CpuJxfs));
             if (CpuSbzs <= 0)
             {
-                CpuSbzs = WinRingHelperNCT6102D.GetDate(0x2);
+                CpuSbzs = WinRingHelperNCT6102D.GetData(0x2);
             }
             if (CpuJxfs <= 0)
             {
-                CpuJxfs = WinRingHelperNCT6102D.GetDate(0x1);
+                CpuJxfs = WinRingHelperNCT6102D.GetData(0x1);
             }
             LogHelper.Debug(string.Format("CpuSbzs={0},CpuJxfs={1}", CpuSbzs, CpuJxfs));
 

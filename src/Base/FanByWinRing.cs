@@ -66,10 +66,10 @@ namespace WFanManager.Base
 
       // The low byte is read before the high byte. Each read takes two steps: write the register
       // number to the index port, then read the value from the port just after it.
-      MyOls.WriteIoPortByte((ushort)(hwm_indexPort), offset_LSB);
+      MyOls.WriteIoPortByte(hwm_indexPort, offset_LSB);
       fan_speed = MyOls.ReadIoPortByte((ushort)(hwm_indexPort + 1)); // value+06
 
-      MyOls.WriteIoPortByte((ushort)(hwm_indexPort), offset_HSB);
+      MyOls.WriteIoPortByte(hwm_indexPort, offset_HSB);
       fan_speed |= MyOls.ReadIoPortByte((ushort)(hwm_indexPort + 1)) << 8;
 
       // 0xFFFF and 0 mean no tach signal. Returning 0 here also avoids dividing by zero below.
@@ -84,11 +84,11 @@ namespace WFanManager.Base
     {
       // Runs the entry sequence on both configuration port pairs, 0x2E and 0x4E, so that either
       // chip responds.
-      MyOls.WriteIoPortByte(0x2E, 0x87);
-      MyOls.WriteIoPortByte(0x2E, 0x87);
-      MyOls.WriteIoPortByte(0x2E, 0x01);
-      MyOls.WriteIoPortByte(0x2E, 0x55);
-      MyOls.WriteIoPortByte(0x2E, 0x55);
+      MyOls.WriteIoPortByte(IO_CONFIG_INDEX, 0x87);
+      MyOls.WriteIoPortByte(IO_CONFIG_INDEX, 0x87);
+      MyOls.WriteIoPortByte(IO_CONFIG_INDEX, 0x01);
+      MyOls.WriteIoPortByte(IO_CONFIG_INDEX, 0x55);
+      MyOls.WriteIoPortByte(IO_CONFIG_INDEX, 0x55);
       MyOls.WriteIoPortByte(0x4E, 0x87);
       MyOls.WriteIoPortByte(0x4E, 0x87);
       MyOls.WriteIoPortByte(0x4E, 0x01);
@@ -99,11 +99,11 @@ namespace WFanManager.Base
     static int SuperIo_Inw(byte data)
     {
       // The register given is read as the high byte and the next register as the low byte.
-      MyOls.WriteIoPortByte(0x2E, data++);
+      MyOls.WriteIoPortByte(IO_CONFIG_INDEX, data++);
 
-      int ret = MyOls.ReadIoPortByte(0x2F) << 8;
-      MyOls.WriteIoPortByte(0x2E, data);
-      ret |= MyOls.ReadIoPortByte(0x2f);
+      int ret = MyOls.ReadIoPortByte(IO_CONFIG_DATA) << 8;
+      MyOls.WriteIoPortByte(IO_CONFIG_INDEX, data);
+      ret |= MyOls.ReadIoPortByte(IO_CONFIG_DATA);
       return ret;
     }
     static int SuperIo2_Inw(byte data)
@@ -132,11 +132,11 @@ namespace WFanManager.Base
     {
       // Selects logical device 4 through index 0x07, then writes 1 to register 0x30 to enable it.
       // This is done on both chips.
-      MyOls.WriteIoPortByte(0x2E, 0x07);
-      MyOls.WriteIoPortByte(0x2F, 0x04);
+      MyOls.WriteIoPortByte(IO_CONFIG_INDEX, 0x07);
+      MyOls.WriteIoPortByte(IO_CONFIG_DATA, 0x04);
 
-      MyOls.WriteIoPortByte(0x2E, 0x30);
-      MyOls.WriteIoPortByte(0x2F, 0x01);
+      MyOls.WriteIoPortByte(IO_CONFIG_INDEX, 0x30);
+      MyOls.WriteIoPortByte(IO_CONFIG_DATA, 0x01);
       //EC Block Enable
       MyOls.WriteIoPortByte(0x4E, 0x07);
       MyOls.WriteIoPortByte(0x4F, 0x04);
@@ -245,7 +245,7 @@ namespace WFanManager.Base
       //DPG10S Z9/P8H61条样底板
       MyOls.WriteIoPortByte(FanByWinRing.ec_addr_port11, 0x19);
       byte h3 = MyOls.ReadIoPortByte(FanByWinRing.ec_data_port11);
-      fan_rpm = (int)h3;
+      fan_rpm = h3;
       return fan_rpm == 0 ? 0 : (int)(1.35 * Math.Pow(10, 6) / (fan_rpm * 2));
     }
     public int GetSysFanRpm()

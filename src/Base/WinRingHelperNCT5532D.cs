@@ -5,7 +5,7 @@ namespace WFanManager.Base
     class WinRingHelperNCT5532D
     {
         /// <summary>
-        /// Shared by all static methods, so only one call may be in progress at a time; GetDate
+        /// Shared by all static methods, so only one call may be in progress at a time; GetData
         /// creates a new instance on each call and releases it before returning.
         /// </summary>
         static Ols MyOls;
@@ -15,9 +15,9 @@ namespace WFanManager.Base
         /// <summary>
         /// 获取风扇转速
         /// </summary>
-        /// <param name="DateType">（1：获取风扇1转速）（2：获取风扇2转速）</param>
+        /// <param name="DataType">（1：获取风扇1转速）（2：获取风扇2转速）</param>
         /// <returns></returns>
-        public static int GetDate(int DateType)
+        public static int GetData(int DataType)
         {
             if (!InitializeOls())
             {
@@ -32,28 +32,28 @@ namespace WFanManager.Base
             UInt16 hwm_indexPort = (UInt16)(SIOReadData(0x61) | (SIOReadData(0x60) << 8));  //index 2Eh
             SIOCloseConfig();
 
-            // Both fans are read on every call, whichever one DateType asks for; the index port is
+            // Both fans are read on every call, whichever one DataType asks for; the index port is
             // base + 5 and the data port is base + 6.
             int fanSpeed1 = GetAndUpdateFanSpeed((UInt16)(hwm_indexPort + 5), 0x04, 0xC0, 0xC1);        //read and update fan speed
             int fanSpeed2 = GetAndUpdateFanSpeed((UInt16)(hwm_indexPort + 5), 0x04, 0xC2, 0xC3);
 
-            // Release happens before the switch, so an unknown DateType still frees the driver and
+            // Release happens before the switch, so an unknown DataType still frees the driver and
             // then returns 0.
             DeinitializeOls();
 
             // Any value other than 1 or 2 returns 0, which cannot be told apart from a stopped fan
             // or a failed initialisation.
-            switch (DateType)
+            switch (DataType)
             {
-                case 1: DateType = fanSpeed1;
+                case 1: DataType = fanSpeed1;
                     break;
                 case 2:
-                    DateType = fanSpeed2;
+                    DataType = fanSpeed2;
                     break;
-                default: DateType = 0;
+                default: DataType = 0;
                     break;
             }
-            return DateType;
+            return DataType;
         }
 
         /// <summary>
@@ -62,11 +62,10 @@ namespace WFanManager.Base
         /// <returns></returns>
         public static bool InitializeOls()
         {
-            // Status 0 is treated as ready; on any other status GetDate returns 0 without
+            // Status 0 is treated as ready; on any other status GetData returns 0 without
             // releasing this instance.
             MyOls = new Ols();
-            uint olsStatus = MyOls.GetStatus();
-            return olsStatus == 0u;
+            return MyOls.GetStatus() == (uint)Ols.OlsStatus.OLS_STATUS_NO_ERROR;
         }
 
         /// <summary>
@@ -118,7 +117,7 @@ namespace WFanManager.Base
             MyOls.WriteIoPortByte(hwm_indexPort, offset_LSB);
             int value = MyOls.ReadIoPortByte((UInt16)(hwm_indexPort + 1));
             MyOls.WriteIoPortByte(hwm_indexPort, offset_HSB);
-            value |= (int)(MyOls.ReadIoPortByte((UInt16)(hwm_indexPort + 1)) << 8);
+            value |= MyOls.ReadIoPortByte((UInt16)(hwm_indexPort + 1)) << 8;
             // An all-ones value (0xFFFF) is reported as 0, the same as a zero reading, so callers
             // see 0 for both no reading and stopped.
             if (value == 0xFFFF)

@@ -5,7 +5,7 @@ namespace WFanManager.Base
     public class WinRingHelperNCT6102D
     {
         /// <summary>
-        /// Shared by all static methods, so only one call may be in progress at a time; GetDate
+        /// Shared by all static methods, so only one call may be in progress at a time; GetData
         /// creates a new instance on each call and releases it before returning.
         /// </summary>
         static Ols MyOls;
@@ -15,9 +15,9 @@ namespace WFanManager.Base
         /// <summary>
         /// 获取风扇转速
         /// </summary>
-        /// <param name="DateType">（1：获取风扇1转速）（2：获取风扇2转速）</param>
+        /// <param name="DataType">（1：获取风扇1转速）（2：获取风扇2转速）</param>
         /// <returns></returns>
-        public static int GetDate(int DateType)
+        public static int GetData(int DataType)
         {
             if (!InitializeOls())
             {
@@ -41,17 +41,17 @@ namespace WFanManager.Base
 
             // Any value other than 1 or 2 returns 0, which cannot be told apart from a stopped fan
             // or a failed initialisation.
-            switch (DateType)
+            switch (DataType)
             {
-                case 1: DateType = fanSpeed1;
+                case 1: DataType = fanSpeed1;
                     break;
                 case 2:
-                    DateType = fanSpeed2;
+                    DataType = fanSpeed2;
                     break;
-                default: DateType = 0;
+                default: DataType = 0;
                     break;
             }
-            return DateType;
+            return DataType;
         }
 
         /// <summary>
@@ -60,11 +60,10 @@ namespace WFanManager.Base
         /// <returns></returns>
         public static bool InitializeOls()
         {
-            // Status 0 is treated as ready; on any other status GetDate returns 0 without
+            // Status 0 is treated as ready; on any other status GetData returns 0 without
             // releasing this instance.
             MyOls = new Ols();
-            uint olsStatus = MyOls.GetStatus();
-            return olsStatus == 0u;
+            return MyOls.GetStatus() == (uint)Ols.OlsStatus.OLS_STATUS_NO_ERROR;
         }
 
         /// <summary>
@@ -112,7 +111,7 @@ namespace WFanManager.Base
             MyOls.WriteIoPortByte(hwm_indexPort, offset_LSB);
             int value = MyOls.ReadIoPortByte((UInt16)(hwm_indexPort + 1));
             MyOls.WriteIoPortByte(hwm_indexPort, offset_HSB);
-            value |= (int)(MyOls.ReadIoPortByte((UInt16)(hwm_indexPort + 1)) << 8);
+            value |= MyOls.ReadIoPortByte((UInt16)(hwm_indexPort + 1)) << 8;
             // An all-ones value (0xFFFF) is reported as 0, the same as a zero reading.
             if (value == 0xFFFF)
                 value = 0;

@@ -8,9 +8,9 @@ namespace WFanManager.Base
         /// <summary>
         /// 获取风扇转速
         /// </summary>
-        /// <param name="DateType">（1：获取风扇1转速）（2：获取风扇2转速）</param>
+        /// <param name="DataType">（1：获取风扇1转速）（2：获取风扇2转速）</param>
         /// <returns>转速RPM；驱动未就绪、不是该芯片或其他编号时为0</returns>
-        public static int GetDate(int DateType)
+        public static int GetData(int DataType)
         {
             FanByWinRing fanByWinRing = new FanByWinRing();
             if (!fanByWinRing.Initialize())
@@ -23,7 +23,7 @@ namespace WFanManager.Base
             if (fanByWinRing.GetChipName() == "IT8786")
             {
                 fanByWinRing.InitEc();
-                switch (DateType)
+                switch (DataType)
                 {
                     case 1: fanSpeed = fanByWinRing.GetFanRpm();
                         break;
