@@ -12,13 +12,13 @@ namespace WFanManager.Base
 	{
 		internal const int IOCTL_PROCESSOR_INFORMATION = 16842852;
 
-		private static OptiCPUClockSpeed.ProcessorInfo Processor;
+		private static ProcessorInfo Processor;
 
 		public static string core
 		{
 			get
 			{
-				return OptiCPUClockSpeed.Processor.Core;
+				return Processor.Core;
 			}
 		}
 
@@ -27,32 +27,30 @@ namespace WFanManager.Base
 			get
 			{
 				// Divides the raw value by a million, e.g. 2400000000 gives 2400.
-				return (float)OptiCPUClockSpeed.Processor.ClockSpeed / 1000f / 1000f;
+				return Processor.ClockSpeed / 1000f / 1000f;
 			}
 		}
 
 		internal OptiCPUClockSpeed()
 		{
-            int cap = 576;
-            byte[] array = new byte[576];
-            int num = 0;
-            // The buffer size must match the 576 that ConvertProcessorInfo checks for.
-            OptiCPUClockSpeed.KernelIoControl(16842852, IntPtr.Zero, 0, array, cap, ref num);
-            OptiCPUClockSpeed.Processor = this.ConvertProcessorInfo(array);
+            byte[] buffer = new byte[ProcessorInfo.SIZE];
+            int bytesReturned = 0;
+            // The buffer size must match the size that ConvertProcessorInfo checks for.
+            KernelIoControl(IOCTL_PROCESSOR_INFORMATION, IntPtr.Zero, 0, buffer, ProcessorInfo.SIZE, ref bytesReturned);
+            Processor = ConvertProcessorInfo(buffer);
 		}
 
 		[DllImport("kernel32.dll", EntryPoint = "KernelIoControl")]
 		private static extern bool KernelIoControl(int IoControlCode, IntPtr InputBuffer, int InputBufferSize, byte[] OutputBuffer, int OutputBufferSize, ref int BytesReturned);
 
-		private OptiCPUClockSpeed.ProcessorInfo ConvertProcessorInfo(byte[] Data)
+		private ProcessorInfo ConvertProcessorInfo(byte[] Data)
 		{
-			OptiCPUClockSpeed.ProcessorInfo result = default(OptiCPUClockSpeed.ProcessorInfo);
+			ProcessorInfo processorInfo = default(ProcessorInfo);
 			// Any other length yields an all-default record.
-			if (Data.Length != 576)
+			if (Data.Length != ProcessorInfo.SIZE)
 			{
-				return result;
+				return processorInfo;
 			}
-            OptiCPUClockSpeed.ProcessorInfo processorInfo = default(OptiCPUClockSpeed.ProcessorInfo);
 			processorInfo.Version = BitConverter.ToUInt16(Data, 0);
 			// Text fields are fixed-width and padded with NULs, which are stripped here; the
 			// offsets chain, e.g. 2 + 80 = 82.
