@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Net;
 using System.Net.Sockets;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace WFanManager.Base
 {
@@ -64,8 +63,8 @@ namespace WFanManager.Base
                  _sock.ReceiveTimeout = 3000;
                 _sock.Send(cmd);
                 _sock.Receive(reClient);
-                System.Console.WriteLine(DateTime.Now.ToString("[yyyy-MM-dd HH:mm:ss.fff][发送] ") + DataHandle.ByteArrayToHexString(cmd.ToArray()));
-                System.Console.WriteLine(DateTime.Now.ToString("[yyyy-MM-dd HH:mm:ss.fff][接收] ") + DataHandle.ByteArrayToHexString(reClient.ToArray()));
+                System.Console.WriteLine(DateTime.Now.ToString("[yyyy-MM-dd HH:mm:ss.fff][发送] ") + DataHandle.ByteArrayToHexString(cmd));
+                System.Console.WriteLine(DateTime.Now.ToString("[yyyy-MM-dd HH:mm:ss.fff][接收] ") + DataHandle.ByteArrayToHexString(reClient));
             }
             catch (Exception e1)
             {
@@ -163,7 +162,7 @@ namespace WFanManager.Base
             try
             {
                 _sock.Send(cmd);
-                System.Console.WriteLine(DateTime.Now.ToString("[yyyy-MM-dd HH:mm:ss.fff][发送] ") + DataHandle.ByteArrayToHexString(cmd.ToArray()));
+                System.Console.WriteLine(DateTime.Now.ToString("[yyyy-MM-dd HH:mm:ss.fff][发送] ") + DataHandle.ByteArrayToHexString(cmd));
             }
             catch (Exception)
             {
@@ -273,13 +272,13 @@ namespace WFanManager.Base
             cmd.AddRange(BitConverter.GetBytes((ushort)35));//长度
             cmd.Add((byte)GetserialNumber(number));//序列号
             cmd.Add(0x1f);//命令码
-            byte[] array1 = System.Text.Encoding.UTF8.GetBytes(FileName);
+            byte[] fileNameBytes = System.Text.Encoding.UTF8.GetBytes(FileName);
             // Names over 32 UTF-8 bytes are dropped without sending; shorter names are zero-padded
             // to 32 bytes.
-            if (array1.Length <= 32)
+            if (fileNameBytes.Length <= 32)
             {
-                cmd.AddRange(array1);
-                DataHandle.List_Add(cmd, 0, 32 - array1.Length);
+                cmd.AddRange(fileNameBytes);
+                DataHandle.List_Add(cmd, 0, 32 - fileNameBytes.Length);
             }
             else { return; }
             cmd.Add(DataHandle.CheckSum(cmd.ToArray(), cmd.Count, 0));//校验码
@@ -308,20 +307,20 @@ namespace WFanManager.Base
             cmd.Add((byte)type);//背景种类
             cmd.AddRange(BitConverter.GetBytes((ushort)showData));//显示参数
             // The unit is UTF-8 like the file name: ℃ and ℉ take the 3 bytes of the field.
-            byte[] array2 = System.Text.Encoding.UTF8.GetBytes(Unit);
+            byte[] unitBytes = System.Text.Encoding.UTF8.GetBytes(Unit);
             // A unit longer than 3 bytes is sent as an empty field, so the frame keeps its
             // declared length.
-            if (array2.Length <= 3)
+            if (unitBytes.Length <= 3)
             {
-                cmd.AddRange(array2);
-                DataHandle.List_Add(cmd, 0, 3 - array2.Length);
+                cmd.AddRange(unitBytes);
+                DataHandle.List_Add(cmd, 0, 3 - unitBytes.Length);
             }
             else { DataHandle.List_Add(cmd, 0, 3); }
-            byte[] array1 = System.Text.Encoding.UTF8.GetBytes(FileName);
-            if (array1.Length <= 32)
+            byte[] fileNameBytes = System.Text.Encoding.UTF8.GetBytes(FileName);
+            if (fileNameBytes.Length <= 32)
             {
-                cmd.AddRange(array1);
-                DataHandle.List_Add(cmd, 0, 32 - array1.Length);
+                cmd.AddRange(fileNameBytes);
+                DataHandle.List_Add(cmd, 0, 32 - fileNameBytes.Length);
             }
             else { return; }
 
@@ -400,7 +399,7 @@ namespace WFanManager.Base
             cmd.AddRange(BitConverter.GetBytes((ushort)0x04));//长度
             cmd.Add((byte)GetserialNumber(0x00));//序列号
             cmd.Add(0x2e);//命令码
-            cmd.Add((byte)0x00);//保留字段
+            cmd.Add(0x00);//保留字段
             cmd.Add(DataHandle.CheckSum(cmd.ToArray(), cmd.Count, 0));//校验码
             // Returns the raw 8-byte reply, or null when not connected.
             if (App.IsConnection)
@@ -421,7 +420,7 @@ namespace WFanManager.Base
             cmd.AddRange(BitConverter.GetBytes((ushort)0x04));//长度
             cmd.Add((byte)GetserialNumber(0x00));//序列号
             cmd.Add(0x2f);//命令码
-            cmd.Add((byte)0x00);//保留字段
+            cmd.Add(0x00);//保留字段
             cmd.Add(DataHandle.CheckSum(cmd.ToArray(), cmd.Count, 0));//校验码
             if (App.IsConnection)
                 return sendData(cmd.ToArray());

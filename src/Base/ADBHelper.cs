@@ -46,11 +46,7 @@ namespace WFanManager.Base
             // Both outputs are read before WaitForExit, the error output alongside, so a full
             // pipe cannot stall the child process.
             var error = p.StandardError.ReadToEndAsync();
-            string text = p.StandardOutput.ReadToEnd();
-            if (text != null)
-            {
-                output = text;
-            }
+            output = p.StandardOutput.ReadToEnd();
             p.WaitForExit();
             output += error.Result;
             p.Close();
@@ -66,8 +62,8 @@ namespace WFanManager.Base
             bool isConnect = false;
             // Flattens the devices listing into space-separated tokens, so device IDs and state
             // words appear as separate entries.
-            string[] array = SendAdbCmd("devices").Replace("List of devices attached","").Replace("\r\n"," ").Replace("\t"," ").Trim().Split(' ');
-            foreach (var item in array)
+            string[] items = SendAdbCmd("devices").Replace("List of devices attached","").Replace("\r\n"," ").Replace("\t"," ").Trim().Split(' ');
+            foreach (var item in items)
             {
                 // Each matching device is forwarded in turn; the last one found stays in
                 // ConnectDeviceID for later commands.
@@ -94,17 +90,16 @@ namespace WFanManager.Base
         /// <param name="fileName"></param>
         public static void PushFile(string filePath, string fileName)
         {
-            string str = filePath;
             // A path is pushed at most once while a device stays attached; later calls with the
             // same path return even if the first push failed.
             foreach (var item in PushFile_Lists)
             {
-                if(str == item)
+                if(filePath == item)
                 {
                     return;
                 }
             }
-            PushFile_Lists.Add(str); 
+            PushFile_Lists.Add(filePath); 
             SendAdbCmd("-s " + ConnectDeviceID + " push \"" + filePath + "\" \"/storage/emulated/0/" + fileName + "\"");
         }
 
@@ -119,7 +114,7 @@ namespace WFanManager.Base
             LogHelper.Debug("cmd=" +order+",text=" + str);
             // adb reports install success on standard output, so absence of "Success" is treated
             // as failure.
-            if (str.ToString().Contains("Success"))
+            if (str.Contains("Success"))
             {
                 return true;
             }
@@ -146,7 +141,7 @@ namespace WFanManager.Base
         public static bool UnLoad()
         {
             string str = SendAdbCmd("-s " + ConnectDeviceID + " uninstall com.bririvik.funcpuapplication");
-            if (str.ToString().Contains("Success"))
+            if (str.Contains("Success"))
             {
                 return true;
             }
@@ -160,7 +155,7 @@ namespace WFanManager.Base
         {
             // A successful reboot prints nothing; a failed one prints adb's error.
             string str = SendAdbCmd("-s " + ConnectDeviceID + " reboot");
-            if (str.ToString().Trim() == "")
+            if (str.Trim() == "")
             {
                 return true;
             }
