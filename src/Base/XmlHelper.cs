@@ -21,8 +21,6 @@ namespace WFanManager.Base
                 XmlDocument doc = new XmlDocument();
                 doc.Load(filePath);
 
-                XmlElement root = doc.DocumentElement;
-                XmlNode node1 = doc.SelectSingleNode("System");
                 XmlNodeList nl = doc.GetElementsByTagName("sys");
 
                 // The loop runs to the end without stopping, so if a key appears more than once,
@@ -52,8 +50,6 @@ namespace WFanManager.Base
                 XmlDocument doc = new XmlDocument();
                 doc.Load(filePath);
 
-                XmlElement root = doc.DocumentElement;
-                XmlNode node1 = doc.SelectSingleNode("System");
                 XmlNodeList nl = doc.GetElementsByTagName("sys");
 
                 // Collects every matching "sys" entry in document order, so older history entries
@@ -76,8 +72,7 @@ namespace WFanManager.Base
                 XmlDocument doc = new XmlDocument();
                 doc.Load(filePath);
 
-                XmlElement root = doc.DocumentElement;
-                XmlNode node1 = doc.SelectSingleNode("System");
+                XmlNode systemNode = doc.SelectSingleNode("System");
                 XmlNodeList nl = doc.GetElementsByTagName("sys");
 
                 // Entries whose value equals the new one are removed first, so re-adding a file
@@ -88,14 +83,14 @@ namespace WFanManager.Base
                     {
                         // Removal goes through the "System" node, so each "sys" element must be a
                         // direct child of a root element named "System".
-                        node1.RemoveChild(nl.Item(i));     //实际的删除语句
+                        systemNode.RemoveChild(nl.Item(i));     //实际的删除语句
                     }
                 }
 
                 // The oldest entries are dropped before the append, so at most 10 remain after it.
                 while (nl.Count >= 10) //限制历史播放文件最多10个
                 {
-                    node1.RemoveChild(node1.ChildNodes[0]);
+                    systemNode.RemoveChild(systemNode.ChildNodes[0]);
                 }
 
                 // The element name comes from nodeName, but readers look only for "sys" elements;
@@ -103,7 +98,7 @@ namespace WFanManager.Base
                 XmlElement pName = doc.CreateElement(nodeName);
                 pName.SetAttribute("key", "Files");
                 pName.SetAttribute("value", nodeValue);
-                node1.AppendChild(pName);
+                systemNode.AppendChild(pName);
 
                 doc.Save(filePath);
             }
@@ -116,8 +111,7 @@ namespace WFanManager.Base
                 XmlDocument doc = new XmlDocument();
                 doc.Load(filePath);
 
-                XmlElement root = doc.DocumentElement;
-                XmlNode node1 = doc.SelectSingleNode("System");
+                XmlNode systemNode = doc.SelectSingleNode("System");
                 XmlNodeList nl = doc.GetElementsByTagName("sys");
 
                 for (int i = nl.Count - 1; i >= 0; i--)            //向后循环，因为删除之后，总节点数会变化。
@@ -126,7 +120,7 @@ namespace WFanManager.Base
                     // its key.
                     if (nl.Item(i).Attributes.GetNamedItem("value").Value == nodeValue)
                     {
-                        node1.RemoveChild(nl.Item(i));     //实际的删除语句
+                        systemNode.RemoveChild(nl.Item(i));     //实际的删除语句
                     }
                 }
                 doc.Save(filePath);
@@ -143,8 +137,6 @@ namespace WFanManager.Base
                 XmlDocument doc = new XmlDocument();
                 doc.Load(filePath);
 
-                XmlElement root = doc.DocumentElement;
-                XmlNode node1 = doc.SelectSingleNode("System");
                 XmlNodeList nl = doc.GetElementsByTagName("sys");
 
                 // Only existing keys are updated; a key that is not in the file is not added, and
