@@ -32,7 +32,7 @@ namespace WFanManager
         private static string _Temperature;//温度单位
         private Mutex mutex;
         public bool isPushData;
-        private int ks;
+        private int orderPlayIndex;
         public static Config_Info config_Info;
         /// <summary>
         /// 当前暂停页面
@@ -161,7 +161,7 @@ namespace WFanManager
                 string fileName = System.Reflection.Assembly.GetEntryAssembly().Location;
                 FileVersionInfo info = FileVersionInfo.GetVersionInfo(fileName);
 
-                LogHelper.Debug("Version="+info.ProductVersion.ToString());
+                LogHelper.Debug("Version="+info.ProductVersion);
 
                 //删除log日志
                 Del_LogDirectory();
@@ -261,9 +261,6 @@ namespace WFanManager
         {
             try
             {
-                //获取应用程序文件名（不包括路径，不包括扩展名）
-                string processName = Path.GetFileNameWithoutExtension(Process.GetCurrentProcess().MainModule.ModuleName);
-
                 // The mutex is kept in a field so it stays owned for the life of the process. ret
                 // is false when another process already created it.
                 mutex = new Mutex(true, XmlHelper.SysName(), out bool ret);
@@ -286,10 +283,9 @@ namespace WFanManager
         private static void ActivateOtherWindow()
         {
             //找到此软件窗体
-            IntPtr ParenthWnd = new IntPtr(0);
             // Looks the window up by its caption. This assumes the main window title equals
             // SysName().
-            ParenthWnd = FindWindow(null, XmlHelper.SysName());
+            IntPtr ParenthWnd = FindWindow(null, XmlHelper.SysName());
 
             if (ParenthWnd != IntPtr.Zero)
             {
@@ -513,10 +509,9 @@ namespace WFanManager
                 string terminalApkVersion = System.Text.Encoding.Default.GetString(byteversion).TrimEnd('\0');
                 string apkVersion = XmlHelper.ReadFanVersion();
                 LogHelper.Debug("OtaApkVersion=" + apkVersion + ",TerminalApkVersion=" + terminalApkVersion);
-                int apk = 0; int tApk = 0;
                 // An update is pushed only when both versions parse as integers and the local one
                 // is greater. Any text that does not parse skips the update silently.
-                if (int.TryParse(apkVersion, out apk) && int.TryParse(terminalApkVersion, out tApk))
+                if (int.TryParse(apkVersion, out int apk) && int.TryParse(terminalApkVersion, out int tApk))
                     if (apk > tApk)
                     {
                         string UPdateAPKfile = System.Windows.Forms.Application.StartupPath.Replace("\\", "/") + @"/DownLoadFiles/FanManager.apk";
@@ -544,8 +539,7 @@ namespace WFanManager
                 // becomes 123.
                 string OTAVersion = XmlHelper.ReadOTAVersion().Replace(".", "");
                 LogHelper.Debug("OtaFirmwareVersion=" + OTAVersion + ",TerminalFirmwareVersion=" + terminalOTAVersion);
-                int OTA = 0; int tOTA = 0;
-                if (int.TryParse(OTAVersion, out OTA) && int.TryParse(terminalOTAVersion, out tOTA))
+                if (int.TryParse(OTAVersion, out int OTA) && int.TryParse(terminalOTAVersion, out int tOTA))
                 {
                     if (OTA > tOTA)
                     {
@@ -621,7 +615,7 @@ namespace WFanManager
         }
 
         /// <summary>
-        /// Advances the ordered rotation by the ks index and shows the file on the page and the
+        /// Advances the ordered rotation by its index and shows the file on the page and the
         /// device. Images get a 30 s interval. A video pauses the rotation until it has played, and
         /// its zero interval lets the next tick follow at once.
         /// </summary>
@@ -633,7 +627,7 @@ namespace WFanManager
             {
                 for (int i = 0; i < shareData.CurrentPlayFiles.PlayFileList.Count; i++)
                 {
-                    if (i == ks)
+                    if (i == orderPlayIndex)
                     {
                         if (shareData.CurrentPlayFiles.PlayFileList[i].FileUrl.EndsWith("mp4") ||
                             shareData.CurrentPlayFiles.PlayFileList[i].FileUrl.EndsWith("avi"))
@@ -653,12 +647,12 @@ namespace WFanManager
                     }
                 }
 
-                ks++;
-                // Wraps around at the end of the list. With an empty list nothing is shown and ks
-                // goes back to 0.
-                if (ks >= shareData.CurrentPlayFiles.PlayFileList.Count)
+                orderPlayIndex++;
+                // Wraps around at the end of the list. With an empty list nothing is shown and the
+                // index goes back to 0.
+                if (orderPlayIndex >= shareData.CurrentPlayFiles.PlayFileList.Count)
                 {
-                    ks = 0;
+                    orderPlayIndex = 0;
                 }
             }
             catch(Exception ex)
@@ -870,10 +864,10 @@ namespace WFanManager
             try
             {
                 // A new Random on every tick is seeded from the clock.
-                int ks = new Random().Next(0, shareData.CurrentPlayFiles.PlayFileList.Count);
+                int randomIndex = new Random().Next(0, shareData.CurrentPlayFiles.PlayFileList.Count);
                 for (int i = 0; i < shareData.CurrentPlayFiles.PlayFileList.Count; i++)
                 {
-                    if (i == ks)
+                    if (i == randomIndex)
                     {
                         if (shareData.CurrentPlayFiles.PlayFileList[i].FileUrl.EndsWith("mp4") ||
                             shareData.CurrentPlayFiles.PlayFileList[i].FileUrl.EndsWith("avi"))
@@ -904,7 +898,7 @@ namespace WFanManager
         /// </summary>
         public void GetShareData()
         {
-            Timer_GetShareData.Elapsed += showTimer_Tick;
+            Timer_GetShareData.Elapsed += Timer_GetShareData_Elapsed;
             Timer_GetShareData.Interval = 5000;
             Timer_GetShareData.Enabled = true;
         }
@@ -912,7 +906,7 @@ namespace WFanManager
         /// Fan reads and sending data to the device are wrapped separately, so a failed fan read
         /// still lets the sensor data be sent.
         /// </summary>
-        private void showTimer_Tick(object sender, EventArgs e)
+        private void Timer_GetShareData_Elapsed(object sender, EventArgs e)
         {
             try
             {
@@ -954,10 +948,8 @@ namespace WFanManager
         /// </summary>
         public void GetFanData()
         {
-            int CpuSbzs = 0;
-            int CpuJxfs = 0;
-            CpuSbzs = WinRingHelperite8786.GetData(0x1);
-            CpuJxfs = WinRingHelperite8786.GetData(0x2);
+            int CpuSbzs = WinRingHelperite8786.GetData(0x1);
+            int CpuJxfs = WinRingHelperite8786.GetData(0x2);
 
             LogHelper.Debug(string.Format("CpuSbzs={0},CpuJxfs={1}", CpuSbzs, CpuJxfs));
 
@@ -1291,7 +1283,7 @@ namespace WFanManager
                 p.Start();
                 // Output is read before WaitForExit, so a full output pipe cannot block the child
                 // while this method waits.
-                string strRst = p.StandardOutput.ReadToEnd();   // //从输出流取得命令执行结果
+                p.StandardOutput.ReadToEnd();   // //从输出流取得命令执行结果
                 p.WaitForExit();        // 等待进程结束 
                 p.Close();
                 p.Dispose();
