@@ -261,7 +261,7 @@ namespace WFanManager.ViewModel
                 String strTemperatureUnit = XmlHelper.TemperatureUnit();
                 String strSoftwareUpdate = XmlHelper.SoftwareUpdate();
                 // Read from the ProductVersion of the entry assembly's file.
-                String strSoftwareVersion = FileVersionInfo.GetVersionInfo(Assembly.GetEntryAssembly().Location).ProductVersion.ToString();
+                String strSoftwareVersion = FileVersionInfo.GetVersionInfo(Assembly.GetEntryAssembly().Location).ProductVersion;
 
                 String strWebSiteUrl = XmlHelper.WebSiteUrl();
                 String strQualityAssurance = XmlHelper.QualityAssurance();

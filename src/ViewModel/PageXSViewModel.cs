@@ -83,17 +83,13 @@ namespace WFanManager.ViewModel
 
             // The default image setting is appended straight to the startup path, so it has to
             // begin with a slash. A missing file throws here, in the constructor.
-            string url1 = System.Windows.Forms.Application.StartupPath.Replace("\\", "/") + App.config_Info.Jpg_MoRen1_File;
-            pageXSModel.MoRen1 = LoadImage(url1);
+            pageXSModel.MoRen1 = LoadImage(System.Windows.Forms.Application.StartupPath.Replace("\\", "/") + App.config_Info.Jpg_MoRen1_File);
 
-            string url2 = System.Windows.Forms.Application.StartupPath.Replace("\\", "/") + App.config_Info.Jpg_MoRen2_File;
-            pageXSModel.MoRen2 = LoadImage(url2);
+            pageXSModel.MoRen2 = LoadImage(System.Windows.Forms.Application.StartupPath.Replace("\\", "/") + App.config_Info.Jpg_MoRen2_File);
 
-            string url3 = System.Windows.Forms.Application.StartupPath.Replace("\\", "/") + App.config_Info.Jpg_MoRen3_File;
-            pageXSModel.MoRen3 = LoadImage(url3);
+            pageXSModel.MoRen3 = LoadImage(System.Windows.Forms.Application.StartupPath.Replace("\\", "/") + App.config_Info.Jpg_MoRen3_File);
 
-            string url4 = System.Windows.Forms.Application.StartupPath.Replace("\\", "/") + App.config_Info.Jpg_MoRen4_File;
-            pageXSModel.MoRen4 = LoadImage(url4);
+            pageXSModel.MoRen4 = LoadImage(System.Windows.Forms.Application.StartupPath.Replace("\\", "/") + App.config_Info.Jpg_MoRen4_File);
 
             pageXSModel.CurrentPlayFiles = App.shareData.CurrentPlayFiles;
         }
@@ -183,17 +179,13 @@ namespace WFanManager.ViewModel
                 //加载播放模式
                 pageXSModel.PlayMode = XmlHelper.PlayMode();                
 
-                //加载播放文件
-                string pff = XmlHelper.PlayModeFile();                               
-
                 //加载列表中待播放文件
-                List<string> li_play_files = XmlHelper.GetPlayFiles();
                 // The list is assigned before PlayModeFile, so the file list exists when the
                 // selected file is set.
-                pageXSModel.ImageList = li_play_files;
+                pageXSModel.ImageList = XmlHelper.GetPlayFiles();
 
-
-                pageXSModel.PlayModeFile = pff;
+                //加载播放文件
+                pageXSModel.PlayModeFile = XmlHelper.PlayModeFile();
             }
             catch (Exception ex)
             {
@@ -263,8 +255,8 @@ namespace WFanManager.ViewModel
                     }
                     else
                     {
-                        PageTZ dt = new PageTZ(dialog.FileName);
-                        if(dt.ShowDialog() != true)
+                        PageTZ pageTZ = new PageTZ(dialog.FileName);
+                        if(pageTZ.ShowDialog() != true)
                         {
                             return;
                         }
@@ -272,9 +264,8 @@ namespace WFanManager.ViewModel
                         // The page shows the path the user picked, but what gets played is the
                         // cropped output from PageTZ.
                         pageXSModel.OpenFileUrl = dialog.FileName;
-                        string directoryUrl = dt.ImageVideoUrl;
 
-                        playfile.FileUrl = directoryUrl;
+                        playfile.FileUrl = pageTZ.ImageVideoUrl;
                     }
 
                     // PlayOrder 5 marks a custom file. 0 is the default video and 1 to 4 are the
@@ -338,8 +329,7 @@ namespace WFanManager.ViewModel
                             // the page shows the reloaded entries.
                             pageXSModel.CurrentPlayFiles.PlayFileList = App.shareData.CurrentPlayFiles.PlayFileList;
 
-                            List<string> li_play_files = XmlHelper.GetPlayFiles();
-                            pageXSModel.ImageList = li_play_files;
+                            pageXSModel.ImageList = XmlHelper.GetPlayFiles();
                         }
 
                         // The device is told about the file only after every local save has
@@ -522,16 +512,14 @@ namespace WFanManager.ViewModel
 
                 // SourceUrl is relative with a leading slash, so it is joined directly to the
                 // startup path.
-                PageTZ dt = new PageTZ(System.Windows.Forms.Application.StartupPath + XSIV.SourceUrl);
-                if (dt.ShowDialog() != true)
+                PageTZ pageTZ = new PageTZ(System.Windows.Forms.Application.StartupPath + XSIV.SourceUrl);
+                if (pageTZ.ShowDialog() != true)
                 {
                     return;
                 }
 
-                string imageVideoUrl = dt.ImageVideoUrl;
-
                 PlayFile pf = new PlayFile();
-                pf.FileUrl = imageVideoUrl;
+                pf.FileUrl = pageTZ.ImageVideoUrl;
                 pf.PlayOrder = 5;
                 pf.PlayMode = App.PlayModeWay.自定义模式.ToString();
 
@@ -551,15 +539,15 @@ namespace WFanManager.ViewModel
         /// <summary>
         /// 显示或关闭设备屏幕
         /// </summary>
-        /// <param name="met"></param>
-        public void IsCloseOrShowClick(Panuon.UI.Silver.Switch met)
+        /// <param name="switchButton"></param>
+        public void IsCloseOrShowClick(Panuon.UI.Silver.Switch switchButton)
         {
             try
             {
                 // "1" means on and "0" means off. This matches what LoadConfig reads back.
                 string isshow = "0";
 
-                if (met.IsChecked == true)
+                if (switchButton.IsChecked == true)
                 {
                     pageXSModel.IsCloseOrShow = true;
                     isshow = "1";
@@ -587,31 +575,31 @@ namespace WFanManager.ViewModel
         /// <summary>
         /// 主播放内容加载时
         /// </summary>
-        /// <param name="met"></param>
-        public void GridMainVideoLoad(ImageVideo met)
+        /// <param name="imageVideo"></param>
+        public void GridMainVideoLoad(ImageVideo imageVideo)
         {
             try
             {
-                XSIV = met;
+                XSIV = imageVideo;
 
                 // Half of the 250 px size, giving 125, turns the square preview into a circle.
-                met.CornerRadius = 250 / 2;
-                met.MyWidth = 250;
-                met.MyHeight = 250;
+                imageVideo.CornerRadius = 250 / 2;
+                imageVideo.MyWidth = 250;
+                imageVideo.MyHeight = 250;
                 // A CPU reading of 80 or above is what the preview treats as the warning level.
-                met.CPUWarnValue = 80;
+                imageVideo.CPUWarnValue = 80;
 
                 if (App.shareData.CurrentPlayFiles.CurrentFile.FileUrl.EndsWith("mp4") || App.shareData.CurrentPlayFiles.CurrentFile.FileUrl.EndsWith("avi"))
                 {
                     // Restores the video position from before the page switch, then resets it so
                     // the offset is only used once.
-                    met.MyVideo.Position = App.CurrentTimSpan;
+                    imageVideo.MyVideo.Position = App.CurrentTimSpan;
                     App.CurrentTimSpan = new TimeSpan(0, 0, 0);
 
                 }
                 App.CurrentPage = "PageXS";
 
-                App.CheckImageVideoType(met);
+                App.CheckImageVideoType(imageVideo);
             }
             catch (Exception ex)
             {
@@ -622,12 +610,12 @@ namespace WFanManager.ViewModel
         /// <summary>
         /// 循环播放
         /// </summary>
-        /// <param name="met"></param>
-        public void XunHuanClick(Panuon.UI.Silver.Switch met)
+        /// <param name="switchButton"></param>
+        public void XunHuanClick(Panuon.UI.Silver.Switch switchButton)
         {
             try
             {
-                if (met.IsChecked == true)
+                if (switchButton.IsChecked == true)
                 {
                     App.shareData.CurrentPlayFiles.PlayType = App.PlayTypeWay.循环播放.ToString();
                 }
@@ -657,7 +645,7 @@ namespace WFanManager.ViewModel
 
                 App.InitPlayFile();
 
-                if (met.IsChecked == true)
+                if (switchButton.IsChecked == true)
                     App.OrderStartLoop();
                 else
                     App.StopLoop();
@@ -671,12 +659,12 @@ namespace WFanManager.ViewModel
         /// <summary>
         /// 随机播放
         /// </summary>
-        /// <param name="met"></param>
-        public void RandomClick(Panuon.UI.Silver.Switch met)
+        /// <param name="switchButton"></param>
+        public void RandomClick(Panuon.UI.Silver.Switch switchButton)
         {
             try
             {
-                if (met.IsChecked == true)
+                if (switchButton.IsChecked == true)
                 {
                     App.shareData.CurrentPlayFiles.PlayType = App.PlayTypeWay.随机播放.ToString();
                 }
@@ -703,7 +691,7 @@ namespace WFanManager.ViewModel
 
                 App.InitPlayFile();
 
-                if (met.IsChecked == true)
+                if (switchButton.IsChecked == true)
                     App.RandomStartLoop();
                 else
                     App.StopLoop();
@@ -748,12 +736,12 @@ namespace WFanManager.ViewModel
         /// <summary>
         /// 自动切换播放
         /// </summary>
-        /// <param name="met"></param>
-        private void AutomaticLoopPlayClick(Panuon.UI.Silver.Switch met)
+        /// <param name="switchButton"></param>
+        private void AutomaticLoopPlayClick(Panuon.UI.Silver.Switch switchButton)
         {
             // This handler has no try/catch, so exceptions from the timer or the XML write
             // propagate.
-            if (met.IsChecked == true)
+            if (switchButton.IsChecked == true)
             {
                 //停止循环或随机播放
                 App.StopLoop();
@@ -779,14 +767,14 @@ namespace WFanManager.ViewModel
         /// <summary>
         /// 视频设置模式单选按钮切换
         /// </summary>
-        /// <param name="PUCom"></param>
-        public void PlayModeSelectClick(PURadioButton PUCom)
+        /// <param name="radioButton"></param>
+        public void PlayModeSelectClick(PURadioButton radioButton)
         {
             try
             {
                 // The mode is matched against the localised label text, so the button content has
                 // to equal the Txt_默认设置 resource exactly.
-                if (PUCom.Content.ToString() == App.Current.FindResource("Txt_默认设置").ToString())
+                if (radioButton.Content.ToString() == App.Current.FindResource("Txt_默认设置").ToString())
                 {
                     pageXSModel.PlayMode = App.PlayModeWay.默认设置.ToString();
                     XmlHelper.WriteInfo(strUrl, "PlayMode", App.PlayModeWay.默认设置.ToString());

@@ -102,8 +102,7 @@ namespace WFanManager.ViewModel
         {
             try
             {
-                var sl = CommonServiceLocator.ServiceLocator.Current;
-                INavigationService navigationSvc = sl.GetInstance<INavigationService>();
+                INavigationService navigationSvc = CommonServiceLocator.ServiceLocator.Current.GetInstance<INavigationService>();
                 // Only follows the file change while the hardware page is the current page; other
                 // pages set their own panel.
                 if (e.PropertyName == "CurrentFile" && navigationSvc.CurrentPageKey == "YingJian")
@@ -166,11 +165,9 @@ namespace WFanManager.ViewModel
                 int curveTime = Convert.ToInt32(XmlHelper.GetCurveTime());
                 for (int i = 0; i < curveTime; i++)
                 {
-                    int num = i;
-                    double data = 0;
-                    cpuTemperature.Add(new TemperaturePoint(num, data));
-                    cpuHXTemperature.Add(new TemperaturePoint(num, data));
-                    cpuLoadData.Add(new TemperaturePoint(num, data));
+                    cpuTemperature.Add(new TemperaturePoint(i, 0));
+                    cpuHXTemperature.Add(new TemperaturePoint(i, 0));
+                    cpuLoadData.Add(new TemperaturePoint(i, 0));
                 }
                 // Adds the handler each time it is called, so calling it twice would double the
                 // ticks.
@@ -233,7 +230,6 @@ namespace WFanManager.ViewModel
             try
             {
                 this.currentSecond++;
-                int num = currentSecond;
                 // 温度（CPU封面温度）
                 {
                     double value = 0;
@@ -241,7 +237,7 @@ namespace WFanManager.ViewModel
                     {
                         value = Convert.ToDouble(pageYJModel.CpuWenDu.DataValue);
                     }
-                    cpuTemperature.Add(new TemperaturePoint(num, value));
+                    cpuTemperature.Add(new TemperaturePoint(currentSecond, value));
                 }
 
                 //温度（CPU核心温度）
@@ -251,7 +247,7 @@ namespace WFanManager.ViewModel
                     {
                         value = Convert.ToDouble(pageYJModel.CpuHxWenDu.DataValue);
                     }
-                    cpuHXTemperature.Add(new TemperaturePoint(num, value));
+                    cpuHXTemperature.Add(new TemperaturePoint(currentSecond, value));
                 }
 
                 //CPU负载（CPU利用率）
@@ -261,7 +257,7 @@ namespace WFanManager.ViewModel
                     {
                         value = Convert.ToDouble(pageYJModel.CpuFuZai.DataValue);
                     }
-                    cpuLoadData.Add(new TemperaturePoint(num, value));
+                    cpuLoadData.Add(new TemperaturePoint(currentSecond, value));
                 }
             }
             catch (Exception ex)
@@ -295,25 +291,25 @@ namespace WFanManager.ViewModel
         }
 
         public ICommand GridMainVideoLoadCommand { get; set; }
-        public void GridMainVideoLoad(ImageVideo met)
+        public void GridMainVideoLoad(ImageVideo imageVideo)
         {
             try
             {
                 // Fixed 250 by 250 with radius 125 gives a full circle.
-                YJIV = met;
-                met.CornerRadius = 125;
-                met.MyWidth = 250;
-                met.MyHeight = 250;
-                met.CPUWarnValue = 80;
+                YJIV = imageVideo;
+                imageVideo.CornerRadius = 125;
+                imageVideo.MyWidth = 250;
+                imageVideo.MyHeight = 250;
+                imageVideo.CPUWarnValue = 80;
                 // For video files the panel resumes from the position saved in App.CurrentTimSpan,
                 // which is then reset to zero so it is used once.
                 if (App.shareData.CurrentPlayFiles.CurrentFile.FileUrl.EndsWith("mp4") || App.shareData.CurrentPlayFiles.CurrentFile.FileUrl.EndsWith("avi"))
                 {
-                    met.MyVideo.Position = App.CurrentTimSpan;
+                    imageVideo.MyVideo.Position = App.CurrentTimSpan;
                     App.CurrentTimSpan = new TimeSpan(0, 0, 0);
                 }
                 App.CurrentPage = "PageYJ";
-                App.CheckImageVideoType(met, false);
+                App.CheckImageVideoType(imageVideo, false);
             }
             catch (Exception ex)
             {
