@@ -19,7 +19,7 @@ namespace WFanManager.Base
                 return false;
             }
             // double.Parse uses the current culture and throws on non-numeric text.
-            var num = double.Parse(value.ToString());
+            var temperature = double.Parse(value.ToString());
             var converter = new BrushConverter();
 
             Brush red = converter.ConvertFromInvariantString("#FFFF0000") as Brush;
@@ -29,7 +29,7 @@ namespace WFanManager.Base
             if (App.Temperature == "摄氏度/℃" || App.Temperature == "Centigrade/℃")
             {
                 // Core threshold 90 °C; 194 °F below is the same limit (90 × 9/5 + 32).
-                if (num >= 90)
+                if (temperature >= 90)
                 {
                     return red;
                 }
@@ -40,7 +40,7 @@ namespace WFanManager.Base
             }
             else
             {
-                if (num >= 194)
+                if (temperature >= 194)
                 {
                     return red;
                 }

@@ -17,7 +17,7 @@ namespace WFanManager.Base
                 return false;
             }
             // Parsed with the current culture; non-numeric text throws.
-            var num = double.Parse(value.ToString());
+            var temperature = double.Parse(value.ToString());
             var converter = new BrushConverter();
 
             Brush red = converter.ConvertFromInvariantString("#FFFF0000") as Brush;
@@ -28,7 +28,7 @@ namespace WFanManager.Base
             {
                 // Threshold 80 °C, with 176 °F below as the same point (80 × 9/5 + 32), 10 degrees
                 // Celsius lower than the core converter.
-                if (num >= 80)
+                if (temperature >= 80)
                 {
                     return red;
                 }
@@ -39,7 +39,7 @@ namespace WFanManager.Base
             }
             else
             {
-                if (num >= 176)
+                if (temperature >= 176)
                 {
                     return red;
                 }

@@ -11,10 +11,10 @@ namespace WFanManager.Base
     {
         public object Convert(object[] values, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            object[] array = new object[2];
+            object[] pair = new object[2];
             // CopyTo throws when more than two values are bound; fewer leave trailing nulls.
-            values.CopyTo(array, 0);
-            return array;
+            values.CopyTo(pair, 0);
+            return pair;
         }
         public object[] ConvertBack(object value, Type[] targetTypes, object parameter, System.Globalization.CultureInfo culture)
         {

@@ -19,9 +19,9 @@ namespace WFanManager.Base
     public void VisitHardware(IHardware hardware)
     {
       hardware.Update();
-      foreach (IHardware hardware2 in hardware.SubHardware)
+      foreach (IHardware subHardware in hardware.SubHardware)
       {
-        hardware2.Accept(this);
+        subHardware.Accept(this);
       }
     }
     public void VisitSensor(ISensor sensor)
@@ -138,18 +138,18 @@ namespace WFanManager.Base
                   }
                 }
                 // A zero reading is skipped, so the previous load value stays on screen.
-                if (sensor.SensorType == SensorType.Load && sensor.Name.ToString() == "CPU Total" && Convert.ToDouble(sensor.Value) != 0)
+                if (sensor.SensorType == SensorType.Load && sensor.Name == "CPU Total" && Convert.ToDouble(sensor.Value) != 0)
                 {
                   shareData.CpuFuZai.DataValue = Convert.ToDouble(sensor.Value).ToString("f0");// 负载
                   shareData.RaisePropertyChanged("CpuFuZai");
                 }
-                if (sensor.SensorType == SensorType.Clock && sensor.Name.ToString() == "Core #1")
+                if (sensor.SensorType == SensorType.Clock && sensor.Name == "Core #1")
                 {
                   // No property-change event is raised here, so a bound view updates only when it
                   // is refreshed some other way.
                   shareData.CpuSpeed.DataValue = Convert.ToDouble(sensor.Value).ToString("f0");// 主频
                 }
-                if (sensor.SensorType == SensorType.Power && sensor.Name.ToString() == "Package")
+                if (sensor.SensorType == SensorType.Power && sensor.Name == "Package")
                 {
                   shareData.CpuPower.DataValue = Convert.ToDouble(sensor.Value).ToString("f1");// 功耗w
                   shareData.RaisePropertyChanged("CpuPower");
@@ -165,7 +165,7 @@ namespace WFanManager.Base
                 {
                   // Unlike the AMD branch, names must match exactly, so a sensor with a different
                   // name leaves the field unchanged.
-                  if (sensor.Name.ToString() == "CPU Core #1")
+                  if (sensor.Name == "CPU Core #1")
                   {
                     if (App.Temperature == "摄氏度/℃" || App.Temperature == "Centigrade/℃")
                     {
@@ -177,7 +177,7 @@ namespace WFanManager.Base
                     }
                     shareData.RaisePropertyChanged("CpuHxWenDu");
                   }
-                  if (sensor.Name.ToString() == "CPU Package")
+                  if (sensor.Name == "CPU Package")
                   {
                     if (App.Temperature == "摄氏度/℃" || App.Temperature == "Centigrade/℃")
                     {
@@ -190,21 +190,21 @@ namespace WFanManager.Base
                     shareData.RaisePropertyChanged("CpuWenDu");
                   }
                 }
-                if (sensor.SensorType == SensorType.Load && sensor.Name.ToString() == "CPU Total" && Convert.ToDouble(sensor.Value) != 0)
+                if (sensor.SensorType == SensorType.Load && sensor.Name == "CPU Total" && Convert.ToDouble(sensor.Value) != 0)
                 {
                   shareData.CpuFuZai.DataValue = Convert.ToDouble(sensor.Value).ToString("f0");// 负载
                   shareData.RaisePropertyChanged("CpuFuZai");
                 }
-                if (sensor.SensorType == SensorType.Clock && sensor.Name.ToString() == "CPU Core #1")
+                if (sensor.SensorType == SensorType.Clock && sensor.Name == "CPU Core #1")
                 {
                   shareData.CpuSpeed.DataValue = Convert.ToDouble(sensor.Value).ToString("f0");// 主频
                 }
-                if (sensor.SensorType == SensorType.Power && sensor.Name.ToString() == "CPU Package")
+                if (sensor.SensorType == SensorType.Power && sensor.Name == "CPU Package")
                 {
                   shareData.CpuPower.DataValue = Convert.ToDouble(sensor.Value).ToString("f1");// 功耗w
                   shareData.RaisePropertyChanged("CpuPower");
                 }
-                if (sensor.SensorType == SensorType.Voltage && sensor.Name.ToString() == "CPU Core")
+                if (sensor.SensorType == SensorType.Voltage && sensor.Name == "CPU Core")
                 {
                   shareData.Voltage.DataValue = Convert.ToDouble(sensor.Value).ToString("f3"); // 电压保留3位小数
                   shareData.RaisePropertyChanged("Voltage");
@@ -217,7 +217,7 @@ namespace WFanManager.Base
             foreach (ISensor sensor in hardware.Sensors)
             {
               LogHelper.Debug(string.Format("HardwareType={0},SensorType={1},Name={2},Value={3}", hardware.HardwareType, sensor.SensorType, sensor.Name, sensor.Value));
-              if (sensor.SensorType == SensorType.Load && sensor.Name.ToString() == "Memory")
+              if (sensor.SensorType == SensorType.Load && sensor.Name == "Memory")
               {
                 shareData.Memory.DataValue = Convert.ToDouble(sensor.Value.ToString()).ToString("f0");// 内存使用率
               }
@@ -258,7 +258,7 @@ namespace WFanManager.Base
                     // use "Vcore".
                     if (CpuType == "AMD Ryzen 9 7900X3D")
                     {
-                      if (sensor.SensorType == SensorType.Voltage && sensor.Name.ToString() == "Voltage #1") // VID电压
+                      if (sensor.SensorType == SensorType.Voltage && sensor.Name == "Voltage #1") // VID电压
                       {
                         shareData.Voltage.DataValue = Convert.ToDouble(sensor.Value).ToString("f3");
                         shareData.RaisePropertyChanged("Voltage");
@@ -266,7 +266,7 @@ namespace WFanManager.Base
                     }
                     else
                     {
-                      if (sensor.SensorType == SensorType.Voltage && sensor.Name.ToString() == "Vcore") // VID电压
+                      if (sensor.SensorType == SensorType.Voltage && sensor.Name == "Vcore") // VID电压
                       {
                         shareData.Voltage.DataValue = Convert.ToDouble(sensor.Value).ToString("f3");
                         shareData.RaisePropertyChanged("Voltage");

@@ -62,19 +62,19 @@ namespace WFanManager.UserControls
         {
             // One wheel notch of 120 changes scale by 0.12; scaling stops before it would fall
             // below 0.1.
-            double num = (double)e.Delta * 0.001;
+            double scaleStep = e.Delta * 0.001;
             var st = ((TransformGroup)SoureceImage.RenderTransform).Children[0] as ScaleTransform;
             var pixelPoint = e.GetPosition(SoureceImage);
-            if (st.ScaleX + num < 0.1) return;
+            if (st.ScaleX + scaleStep < 0.1) return;
 
-            st.ScaleX += num;
-            st.ScaleY += num;
+            st.ScaleX += scaleStep;
+            st.ScaleY += scaleStep;
 
             var tt = ((TransformGroup)SoureceImage.RenderTransform).Children[1] as TranslateTransform;
             // Shifts by the point under the cursor times the scale change so that point stays
             // roughly in place while zooming.
-            tt.X += -1 * pixelPoint.X * num;
-            tt.Y += -1 * pixelPoint.Y * num;
+            tt.X += -1 * pixelPoint.X * scaleStep;
+            tt.Y += -1 * pixelPoint.Y * scaleStep;
 
             CutImage();
         }
