@@ -27,7 +27,6 @@ namespace WFanManager.Base
         {
             // Blocks until adb exits; standard output is returned with adb's error output after
             // it, where adb reports a failed command.
-            string output = "";
             string path = Application.StartupPath + "\\ADB\\adb.exe";
             Process p = new Process
             {
@@ -46,7 +45,7 @@ namespace WFanManager.Base
             // Both outputs are read before WaitForExit, the error output alongside, so a full
             // pipe cannot stall the child process.
             var error = p.StandardError.ReadToEndAsync();
-            output = p.StandardOutput.ReadToEnd();
+            string output = p.StandardOutput.ReadToEnd();
             p.WaitForExit();
             output += error.Result;
             p.Close();
